@@ -1,0 +1,5 @@
+using FenleZa.Fullwypas;
+
+namespace FenleZa.Fullwypas.CharacterConversion
+{
+}

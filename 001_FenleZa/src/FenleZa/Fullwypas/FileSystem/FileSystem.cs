@@ -1,0 +1,3 @@
+namespace FenleZa.Fullwypas.FileSystem
+{
+}

@@ -1,0 +1,20 @@
+enum EnumPrefix
+{
+    /// <summary>
+    /// Each value is a power-of-ten exponent, so k = 3 scales by 1000.
+    /// </summary>
+    T = 12,
+    G = 9,
+    M = 6,
+    k = 3,
+    d = 2,
+    /// <summary>
+    /// NaN is exponent zero, meaning the reading is used unscaled.
+    /// </summary>
+    NaN = 0,
+    m = -3,
+    n = -6,
+    μ = -9,
+    p = -12
+
+}
