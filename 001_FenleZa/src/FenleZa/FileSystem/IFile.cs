@@ -19,7 +19,7 @@ namespace FenleZa.FileSystem
     {
         Boolean Create(string path, Permission filePermission);
 
-        Boolean Delete(string path, Common.Progress.ProgressCallback progressUpdater);
+        Boolean Delete(string path, FenleZa.Progress.ProgressCallback progressUpdater);
         Boolean Delete(string path);
 
         Boolean Exists(string path);
@@ -28,22 +28,22 @@ namespace FenleZa.FileSystem
         void SetPermission(string path, Permission filePermission);
 
         byte[] ReadAllBytes(string path);
-        byte[] ReadAllBytes(string path, Common.Progress.ProgressCallback progressUpdater);
+        byte[] ReadAllBytes(string path, FenleZa.Progress.ProgressCallback progressUpdater);
 
         /// <summary>
         /// Seek is the byte offset to start at and BytesToRead is the number of bytes to read.
         /// </summary>
         byte[] ReadBytes(string path, UInt32 Seek, UInt32 BytesToRead);
-        byte[] ReadBytes(string path, UInt32 Seek, UInt32 BytesToRead, Common.Progress.ProgressCallback progressUpdater);
+        byte[] ReadBytes(string path, UInt32 Seek, UInt32 BytesToRead, FenleZa.Progress.ProgressCallback progressUpdater);
 
         bool WriteAllBytes(string path, byte[] data);
-        bool WriteAllBytes(string path, byte[] data, Common.Progress.ProgressCallback progressUpdater);
+        bool WriteAllBytes(string path, byte[] data, FenleZa.Progress.ProgressCallback progressUpdater);
 
         /// <summary>
         /// Writes data starting at byte offset Seek within the file.
         /// </summary>
         bool WriteBytes(string path, byte[] data, UInt32 Seek);
-        bool WriteBytes(string path, byte[] data, UInt32 Seek, Common.Progress.ProgressCallback progressUpdater);
+        bool WriteBytes(string path, byte[] data, UInt32 Seek, FenleZa.Progress.ProgressCallback progressUpdater);
 
         /// <summary>
         /// The separator the device uses between path parts, which may differ from the local one.

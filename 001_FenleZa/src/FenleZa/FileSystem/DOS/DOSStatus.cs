@@ -9,6 +9,7 @@ namespace FenleZa.FileSystem.DOS
     /// </summary>
     public enum DOSStatus {
         STATUS_OK,
+        STATUS_SUCCESS = STATUS_OK,
         STATUS_BUSY,
         STATUS_INVALIDARGUMENT,
         STATUS_NOTFOUND,

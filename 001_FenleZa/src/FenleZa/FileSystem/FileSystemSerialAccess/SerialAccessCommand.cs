@@ -5,6 +5,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
     using System.IO;
     using FenleZa.FileSystem.DOS;
     using System.Threading;
+    using Telbetor;
 
     /// <summary>
     /// Class provide access to serial channel for call remote functions using internal comiunication protocol

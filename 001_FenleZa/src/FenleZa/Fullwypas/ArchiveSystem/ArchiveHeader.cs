@@ -68,8 +68,8 @@ namespace FenleZa.Fullwypas.ArchiveSystem
         {
             byte[] data = new byte[16];
 
-            // For types from UnknowType up, sixteen zero bytes are returned.
-            if ((int)this.m_ArchiveType < (int)ArchiveType.UnknowType)
+            // For types from NOT_SET up, sixteen zero bytes are returned.
+            if ((int)this.m_ArchiveType < (int)ArchiveType.NOT_SET)
             {
                 // The type name must have at least 4 characters; only the first 4 are written.
                 Encoding.ASCII.GetBytes(this.m_ArchiveType.ToString(), 0, 4, data, 0);
