@@ -8,11 +8,7 @@ using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Toolkit
 {
-    public class KryptonForm : Form
-    {
-        public void SuspendPaint() { SuspendLayout(); }
-        public void ResumePaint() { ResumeLayout(true); Invalidate(true); }
-    }
+    public class KryptonForm : Form { }
 
     /// <summary>The palette: opaque system colours and the default font.</summary>
     public class KryptonPalette

@@ -315,7 +315,7 @@ namespace ReaderPlus.OdczytZMiernika {
 				return;
 			}
 
-			if(e.endResult==xmlTelbetorFietcherParser.endResultEnum.OK){
+			if(e.endResult==xmlTelbetorFietcherParser.endResultEnum.Ok){
 				_readControlProgres[_readConfig.Storage[0].Key].SetInfoState(_lang.ReadString("controlReadData","importOK","importOK"),false,1);
 			}else if(e.endResult==xmlTelbetorFietcherParser.endResultEnum.Empty){
 				_readControlProgres[_readConfig.Storage[0].Key].SetInfoState(_lang.ReadString("controlReadData","meterIsEmpty","meterIsEmpty"),false,2);

@@ -1,5 +1,5 @@
 using System;
-using ReaderPlus.OdczytZMiernika.ClassManagerFietchera;
+using static ReaderPlus.OdczytZMiernika.ClassManagerFietchera;
 using System.Xml;
 using System.IO;
 
