@@ -370,6 +370,13 @@ namespace ComponentFactory.Krypton.Toolkit
     public class KryptonDataGridView : DataGridView
     {
         public DataGridViewStyles GridStyles { get; } = new DataGridViewStyles();
+
+        /// <summary>Mono's own sizing can fall under its minimum width for empty headers; the minimum is kept then.</summary>
+        public new void AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode mode)
+        {
+            try { base.AutoResizeRowHeadersWidth(mode); }
+            catch (ArgumentOutOfRangeException) { RowHeadersWidth = 4; }
+        }
     }
 
     public class KryptonDataGridViewTextBoxColumn : DataGridViewTextBoxColumn { }
