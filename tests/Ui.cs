@@ -62,13 +62,24 @@ internal static class Ui
         return result;
     }
 
+    /// <summary>Answers the next file dialog with the path: its file name box, then its Open or Save button.</summary>
+    public static void AnswerFileDialog(string path)
+    {
+        OnNextDialog<Form>(dialog =>
+        {
+            ComboBox name = All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList);
+            name.Text = path;
+            All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
+        });
+    }
+
     /// <summary>Answers the next modal dialog that opens with the action.</summary>
     public static void OnNextDialog<T>(Action<T> answer) where T : Form
     {
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += delegate
         {
-            T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            T dialog = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
             if (dialog == null) return;
             timer.Dispose();
             answer(dialog);

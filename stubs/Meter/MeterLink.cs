@@ -99,7 +99,7 @@ namespace MeterLink
             }
         }
 
-        /// <summary>Opens a session; refused when the meter wants another PIN.</summary>
+        /// <summary>Opens a session for reading measurements; refused when the meter wants another PIN.</summary>
         public static void Login(string port, string pin)
         {
             lock (sync) Open(port, pin);
@@ -114,7 +114,8 @@ namespace MeterLink
         {
             lock (sync)
             {
-                XElement meter = Open(port, pin);
+                // The PIN guards the measurements; the client list and the configuration are open.
+                XElement meter = kind == "clientList" || kind.StartsWith("setting") ? Load(port, out _) : Open(port, pin);
                 XElement data = new XElement("data", new XAttribute("model", (string)meter.Attribute("model")), new XAttribute("SN", (string)meter.Attribute("SN")));
                 switch (kind)
                 {
@@ -170,7 +171,7 @@ namespace MeterLink
         {
             lock (sync)
             {
-                XElement meter = Open(port, pin);
+                XElement meter = Load(port, out _);
                 if (meter.Element("settings") != null)
                     meter.Element("settings").Value = configuration;
                 else
@@ -191,7 +192,7 @@ namespace MeterLink
         {
             lock (sync)
             {
-                XElement meter = Open(port, pin);
+                XElement meter = Load(port, out _);
                 XElement client = StripNamespace(XElement.Parse(structure)).Element("client");
                 client.DescendantNodes().OfType<XComment>().ToList().ForEach(c => c.Remove());
                 client.SetAttributeValue("number", slot);

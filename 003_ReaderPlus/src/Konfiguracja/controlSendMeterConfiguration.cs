@@ -46,17 +46,21 @@ namespace ReaderPlus.Konfiguracja
                 this._titleLabel = this.ad.ReadString("controlSendMeterConfiguration", "labelTitle", "labelTitle").Replace("%1%", this._meter.MeterName).Replace("%2%", this._meter.serialNumber).Replace("%3%", this._meter.comPort.PortName);
                 switch (this._meter.miernik)
                 {
+                    case Telbetor.MeterModel.MPI_530:
                     case Telbetor.MeterModel.PQM702:
                         this.progresControl.BackColor = System.Drawing.Color.White;
-                        // Only the PQM702 gets a worker, so Start does nothing for the other
-                        // models.
+                        // Only the models whose configuration is compiled to XML get a worker,
+                        // so Start does nothing for the others.
                         this.worker = new System.ComponentModel.BackgroundWorker();
                         break;
 
                     case Telbetor.MeterModel.ES_TESTERxS:
                     case Telbetor.MeterModel.ES_TESTERxiP:
                     case Telbetor.MeterModel.ES_TESTERxCP:
-                        // Only the tester models send at once, straight from the constructor,
+                    case Telbetor.MeterModel.PAT_800:
+                    case Telbetor.MeterModel.PAT_800A:
+                    case Telbetor.MeterModel.PAT_801:
+                        // Only the models with a settings file send at once, straight from the constructor,
                         // using the file already named under "File"; the dictionary indexer throws
                         // if that key is absent.
                         this.StartSendingXML((string)this._result["File"]);

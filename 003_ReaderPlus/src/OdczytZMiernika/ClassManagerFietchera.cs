@@ -184,6 +184,7 @@ namespace ReaderPlus.OdczytZMiernika
         }
 
         private readonly ReaderForm.MeterTyp _useOnlyMeter;
+        private readonly SynchronizationContext _uiContext = SynchronizationContext.Current;
         private volatile bool _break;
         private volatile bool _busy;
         private int _fileNumber;
@@ -243,7 +244,10 @@ namespace ReaderPlus.OdczytZMiernika
         public bool FindStart(EndFindEventHandler onEnd, Telbetor.MeterModel model, ComPort port)
         {
             if (_busy) return false;
-            List<string> ports = (port == null || port.PortName == "Auto" || port.PortName == port.FriendlyName) ? null : new List<string> { port.PortName };
+            // "Auto", or a name that is no port but its own description (a localised "Auto"),
+            // stands for every port.
+            bool auto = port == null || port.PortName == "Auto" || (port.PortName == port.FriendlyName && !Link.Ports().Contains(port.PortName));
+            List<string> ports = auto ? null : new List<string> { port.PortName };
             return Run(delegate
             {
                 List<MeterDevice> found = new List<MeterDevice>();
@@ -413,8 +417,8 @@ namespace ReaderPlus.OdczytZMiernika
 
         /// <summary>
         /// Runs work on its own thread while the link transfers, reporting progress, and hands its
-        /// result to the end callback on the thread that started it (where that thread has a
-        /// message loop). A result that is not the work's own is a code: Cancel after
+        /// result to the end callback on the thread that started it, or else on the thread that
+        /// made the manager (where that thread has a message loop). A result that is not the work's own is a code: Cancel after
         /// BreakAllAction, NoConnection when no meter answers, NoResponse when the meter refuses,
         /// InternalError otherwise; the searches and analyses then get null.
         /// </summary>
@@ -426,7 +430,7 @@ namespace ReaderPlus.OdczytZMiernika
                 _busy = true;
                 _break = false;
             }
-            SynchronizationContext caller = SynchronizationContext.Current;
+            SynchronizationContext caller = SynchronizationContext.Current ?? _uiContext;
             Thread thread = new Thread(delegate ()
             {
                 object result;
