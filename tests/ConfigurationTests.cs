@@ -19,6 +19,8 @@ public class ConfigurationTests
             owner.Show();
             Ui.Modal(frm, delegate
             {
+                KryptonComboBox model = Ui.Find<KryptonComboBox>(frm);
+                model.SelectedItem = model.Items.Cast<object>().First(m => m.ToString() == meterName);
                 Ui.Find<KryptonButton>(frm, "buttonStartSearch").PerformClick();
                 Ui.Until(() => Ui.All(frm).OfType<KryptonCheckButton>().Any());
                 Ui.All(frm).OfType<KryptonCheckButton>().First(b => b.Text == meterName).PerformClick();
@@ -46,5 +48,31 @@ public class ConfigurationTests
             Ui.Until(() => frm.DialogResult == DialogResult.OK);
         });
         Configure("MPI-530", frm => Assert.Equal("Garaż", ObjectNames(frm)[0]));
+    }
+
+    [Fact]
+    public void Pat80xSettingsAreChangedAndSent()
+    {
+        string meters = Ui.CopyMeters();
+        Configure("PAT-800", frm =>
+        {
+            DataGridView grid = Ui.Find<DataGridView>(Ui.Find<PAT80xSettings.SettingsControl>(frm), "grid");
+            grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "TestVoltage").Cells[1].Value = "1000";
+            Ui.Find<Button>(frm, "buttonUpload").PerformClick();
+            Ui.Until(() => frm.DialogResult == DialogResult.OK);
+        });
+        Assert.Contains("TestVoltage=1000", File.ReadAllText(Path.Combine(meters, "PAT-800_P5001.xml")));
+    }
+
+    [Fact]
+    public void SendToAMeterThatIsGoneShowsTheConnectionError()
+    {
+        string meters = Ui.CopyMeters();
+        Configure("MPI-530", frm =>
+        {
+            File.Delete(Path.Combine(meters, "MPI-530_A12345.xml"));
+            Ui.Find<KryptonButton>(frm, "buttonSend").PerformClick();
+            Ui.Until(() => Ui.All(frm).OfType<Label>().Any(l => l.Visible && l.Text == "Błąd połączenia z miernikiem (kod 2)"));
+        });
     }
 }

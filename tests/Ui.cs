@@ -62,24 +62,14 @@ internal static class Ui
         return result;
     }
 
-    /// <summary>Answers the next file dialog with the path: its file name box, then its Open or Save button.</summary>
-    public static void AnswerFileDialog(string path)
-    {
-        OnNextDialog<Form>(dialog =>
-        {
-            ComboBox name = All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList);
-            name.Text = path;
-            All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
-        });
-    }
-
     /// <summary>Answers the next modal dialog that opens with the action.</summary>
     public static void OnNextDialog<T>(Action<T> answer) where T : Form
     {
+        List<Form> before = Application.OpenForms.Cast<Form>().ToList();
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += delegate
         {
-            T dialog = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Modal);
+            T dialog = Application.OpenForms.OfType<T>().Concat(new[] { Form.ActiveForm as T }).LastOrDefault(f => f != null && f.Visible && !before.Contains(f));
             if (dialog == null) return;
             timer.Dispose();
             answer(dialog);
