@@ -22,10 +22,15 @@ public class ReadFromMeterTests
         Ui.All(frm).OfType<KryptonCheckButton>().First(b => b.Text == meterName).PerformClick();
     }
 
-    [Fact]
-    public void ChosenBanksOfTheMpi530AreReadIntoADataFile()
+    /// <summary>Unchecks a group of the read choice by its header button.</summary>
+    private static void Uncheck(frmReadFromMeter frm, string button)
     {
-        Ui.CopyMeters();
+        Ui.All(frm).OfType<KryptonHeaderGroup>().SelectMany(g => g.ButtonSpecs).First(s => (string)s.Tag == button).PerformClick();
+    }
+
+    /// <summary>Reads the MPI-530 into a new data file, choosing what to read with the script.</summary>
+    internal static DataMeterVAL5Class ReadMpi530(System.Action<frmReadFromMeter> choose)
+    {
         string target = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".val5");
         using (ReaderForm owner = new ReaderForm())
         using (frmReadFromMeter frm = Dialog(owner, target, serial => "1234"))
@@ -35,6 +40,7 @@ public class ReadFromMeterTests
             {
                 PickMeter(frm, "MPI-530");
                 Ui.Until(() => Ui.Find<KryptonButton>(frm, "buttonReadCustom") != null);
+                choose(frm);
                 Ui.Find<KryptonButton>(frm, "buttonReadCustom").PerformClick();
                 Ui.Until(() => frm.DialogResult == DialogResult.OK, 60);
             });
@@ -42,6 +48,50 @@ public class ReadFromMeterTests
         }
         DataMeterVAL5Class data = new DataMeterVAL5Class(target, null);
         data.Open(false);
-        Assert.Contains(data.Data.Tables["Values"].Rows.Cast<System.Data.DataRow>(), v => (string)v["Value"] == "0.45 Ω");
+        return data;
+    }
+
+    private static string[] Values(DataMeterVAL5Class data)
+    {
+        return data.Data.Tables["Values"].Rows.Cast<System.Data.DataRow>().Select(v => (string)v["Value"]).ToArray();
+    }
+
+    private static string[] Nodes(DataMeterVAL5Class data)
+    {
+        return data.Data.Tables["Tree"].Rows.Cast<System.Data.DataRow>().Select(v => v["DisplayName"] as string ?? (string)v["Name"]).ToArray();
+    }
+
+    [Fact]
+    public void ChosenBanksOfTheMpi530AreReadIntoADataFile()
+    {
+        Ui.CopyMeters();
+        DataMeterVAL5Class data = ReadMpi530(frm =>
+        {
+            Uncheck(frm, "buttonReadLogger");
+            Uncheck(frm, "buttonReadClients");
+            Uncheck(frm, "buttonReadSnapShot");
+            Ui.Find<KryptonDataGridView>(frm, "dataGridViewMemory").Rows[1].Cells["Checked"].Value = false;
+        });
+        Assert.Contains("0.45 Ω", Values(data));
+        Assert.DoesNotContain("231.4 V", Values(data));
+        Assert.DoesNotContain("Szkoła nr 5", Nodes(data));
+    }
+
+    [Fact]
+    public void LoggerSnapshotAndOneClientOfTheMpi530AreRead()
+    {
+        Ui.CopyMeters();
+        DataMeterVAL5Class data = ReadMpi530(frm =>
+        {
+            Uncheck(frm, "buttonReadMemory");
+            Ui.Find<KryptonDataGridView>(frm, "dataGridViewClients").Rows[1].Cells["Checked"].Value = false;
+        });
+        Assert.Contains("229.5 V", Values(data));
+        Assert.Contains("230.0 V", Values(data));
+        Assert.Contains("0.62 Ω", Values(data));
+        Assert.Contains("Rejestracja 1", Nodes(data));
+        Assert.Contains("Obwód 1", Nodes(data));
+        Assert.DoesNotContain("Piekarnia Kłos", Nodes(data));
+        Assert.DoesNotContain("0.45 Ω", Values(data));
     }
 }

@@ -40,6 +40,15 @@ internal static class Ui
         }
     }
 
+    public static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+    {
+        foreach (TreeNode node in nodes)
+        {
+            yield return node;
+            foreach (TreeNode child in AllNodes(node.Nodes)) yield return child;
+        }
+    }
+
     public static T Find<T>(Control root, string name = null) where T : Control
     {
         return All(root).OfType<T>().FirstOrDefault(c => name == null || c.Name == name);

@@ -308,7 +308,8 @@ namespace ReaderPlus.OdczytZMiernika
             if (meter == null || meter.comPort == null) return false;
             return Run(delegate
             {
-                Link.Login(meter.comPort.PortName, meter.Pin);
+                // Choosing what to read needs the PIN; the client list alone is open.
+                if (onlyKind == null) Link.Login(meter.comPort.PortName, meter.Pin);
                 MeterInfo info = Link.Identify(meter.comPort.PortName);
                 List<KeyValuePair<Telbetor.MemoryType, AnalisingMemoryMeterResult>> result = new List<KeyValuePair<Telbetor.MemoryType, AnalisingMemoryMeterResult>>();
                 foreach (KeyValuePair<string, int[]> memory in info.Memory)
