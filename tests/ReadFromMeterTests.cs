@@ -94,4 +94,53 @@ public class ReadFromMeterTests
         Assert.DoesNotContain("Piekarnia Kłos", Nodes(data));
         Assert.DoesNotContain("0.45 Ω", Values(data));
     }
+
+    [Fact]
+    public void WrongPinIsRefused()
+    {
+        Ui.CopyMeters();
+        using (ReaderForm owner = new ReaderForm())
+        using (frmReadFromMeter frm = Dialog(owner, "", serial => "0000"))
+        {
+            owner.Show();
+            Ui.Modal(frm, delegate
+            {
+                PickMeter(frm, "MPI-530");
+                Ui.Until(() => Ui.Find<progressControlClass>(frm, "groupSearching").State == -1);
+                Assert.Null(Ui.Find<KryptonButton>(frm, "buttonReadCustom"));
+                frm.Close();
+            });
+        }
+    }
+
+    [Fact]
+    public void BackButtonCancelsARunningRead()
+    {
+        Ui.CopyMeters();
+        using (ReaderForm owner = new ReaderForm())
+        using (frmReadFromMeter frm = Dialog(owner, "", serial => "1234"))
+        {
+            owner.Show();
+            Ui.Modal(frm, delegate
+            {
+                PickMeter(frm, "MPI-530");
+                Ui.Until(() => Ui.Find<KryptonButton>(frm, "buttonReadCustom") != null);
+                Ui.Find<KryptonButton>(frm, "buttonReadCustom").PerformClick();
+                Ui.Find<KryptonButton>(frm, "buttonBack").PerformClick();
+                Assert.NotNull(Ui.Find<KryptonButton>(frm, "buttonReadCustom"));
+                Assert.Null(frm.PlikDanych);
+                frm.Close();
+            });
+        }
+    }
+
+    [Theory]
+    [InlineData("pl")]
+    [InlineData("xx")]
+    public void PublicDialogSpeaksPolishForPolishAndUnknownCodes(string language)
+    {
+        Ui.CopyMeters();
+        using (frmReadFromMeter frm = new frmReadFromMeter(new KryptonManager(), language, null, ReaderForm.MeterTyp.All, null))
+            Assert.Equal("Wyszukiwanie miernika", Ui.Find<KryptonLabel>(frm, "labelTitle").Text);
+    }
 }
