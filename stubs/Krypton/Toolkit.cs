@@ -37,13 +37,16 @@ namespace ComponentFactory.Krypton.Toolkit
         public KryptonPalette GlobalPalette { get { return palette; } }
     }
 
+    /// <summary>Shows a message box and returns the user's answer; a test may give the answer instead.</summary>
     public static class KryptonMessageBox
     {
-        public static DialogResult Show(string text) { return MessageBox.Show(text); }
+        public static Func<string, DialogResult> TestAnswer;
+
+        public static DialogResult Show(string text) { return TestAnswer?.Invoke(text) ?? MessageBox.Show(text); }
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        { return owner == null ? MessageBox.Show(text, caption, buttons, icon) : MessageBox.Show(owner, text, caption, buttons, icon); }
+        { return TestAnswer?.Invoke(text) ?? (owner == null ? MessageBox.Show(text, caption, buttons, icon) : MessageBox.Show(owner, text, caption, buttons, icon)); }
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-        { return MessageBox.Show(text, caption, buttons, icon, defaultButton); }
+        { return TestAnswer?.Invoke(text) ?? MessageBox.Show(text, caption, buttons, icon, defaultButton); }
     }
 
     /// <summary>Text and Values.Text are one value; ExtraText is kept apart.</summary>
