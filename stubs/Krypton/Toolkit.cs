@@ -247,6 +247,22 @@ namespace ComponentFactory.Krypton.Toolkit
     public class KryptonGroupPanel : Panel, ISupportInitialize
     {
         public KryptonGroupPanel() { Dock = DockStyle.Fill; }
+
+        /// <summary>The size its content wants: docked children stacked, the others where they stand.</summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = Size.Empty;
+            foreach (Control child in Controls)
+            {
+                if (!child.Visible && IsHandleCreated) continue;
+                Size wanted = child.AutoSize ? child.GetPreferredSize(proposedSize) : child.Size;
+                if (child.Dock == DockStyle.None)
+                    size = new Size(Math.Max(size.Width, child.Left + wanted.Width), Math.Max(size.Height, child.Top + wanted.Height));
+                else
+                    size = new Size(Math.Max(size.Width, wanted.Width), size.Height + wanted.Height);
+            }
+            return size + Padding.Size;
+        }
         public PaletteBackStyle PanelBackStyle { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
@@ -261,6 +277,7 @@ namespace ComponentFactory.Krypton.Toolkit
         }
         public KryptonGroupPanel Panel { get; private set; }
         public PaletteBorderStyle GroupBorderStyle { get; set; }
+        public override Size GetPreferredSize(Size proposedSize) { return Panel.GetPreferredSize(proposedSize) + Padding.Size; }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -298,6 +315,7 @@ namespace ComponentFactory.Krypton.Toolkit
         internal void UpdateHeader() { HeaderLabel.Text = ValuesPrimary.Heading + (string.IsNullOrEmpty(ValuesPrimary.Description) ? "" : "  " + ValuesPrimary.Description); }
 
         public KryptonGroupPanel Panel { get; private set; }
+        public override Size GetPreferredSize(Size proposedSize) { return Panel.GetPreferredSize(proposedSize) + new Size(0, 28) + Padding.Size; }
         public HeaderGroupValues ValuesPrimary { get; private set; }
         public ButtonSpecCollection ButtonSpecs { get; private set; }
         public PaletteBorderStyle GroupBorderStyle { get; set; }
