@@ -115,7 +115,7 @@ namespace ReaderPlus.OdczytZMiernika {
 						clientProgres = 0;
 						clientCount = AllKV.Value.clients.Count;
 						
-						tmp_progres.SetInfoState(_lang.ReadString("controlReadData","dataTree","dataTree").Replace("%1%","-").Replace("%2%",clientProgres.ToString()),_lang.ReadString("controlReadData","wchaiting","wchaiting"),false,2);
+						tmp_progres.SetInfoState(_lang.ReadString("controlReadData","dataTree","dataTree").Replace("%1%","-").Replace("%2%",clientCount.ToString()),_lang.ReadString("controlReadData","wchaiting","wchaiting"),false,2);
 					
 						tableLayoutPanel1.RowCount++;
 						tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
