@@ -296,20 +296,18 @@ namespace ComponentFactory.Krypton.Toolkit
     public class KryptonHeaderGroup : Panel, ISupportInitialize
     {
         internal readonly Label HeaderLabel = new Label { Dock = DockStyle.Fill, ImageAlign = ContentAlignment.MiddleLeft, TextAlign = ContentAlignment.MiddleLeft };
-        private readonly FlowLayoutPanel header = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 28 };
+        private readonly FlowLayoutPanel specs = new FlowLayoutPanel { Dock = DockStyle.Left, AutoSize = true };
 
         public KryptonHeaderGroup()
         {
             Panel = new KryptonGroupPanel();
             ValuesPrimary = new HeaderGroupValues(this);
-            ButtonSpecs = new ButtonSpecCollection(header);
-            Panel header2 = new Panel { Dock = DockStyle.Top, Height = 28 };
-            header.Dock = DockStyle.Left;
-            header.AutoSize = true;
-            header2.Controls.Add(HeaderLabel);
-            header2.Controls.Add(header);
+            ButtonSpecs = new ButtonSpecCollection(specs);
+            Panel header = new Panel { Dock = DockStyle.Top, Height = 28 };
+            header.Controls.Add(HeaderLabel);
+            header.Controls.Add(specs);
             Controls.Add(Panel);
-            Controls.Add(header2);
+            Controls.Add(header);
         }
 
         internal void UpdateHeader() { HeaderLabel.Text = ValuesPrimary.Heading + (string.IsNullOrEmpty(ValuesPrimary.Description) ? "" : "  " + ValuesPrimary.Description); }

@@ -78,7 +78,9 @@ namespace SerialDevice
                     break;
                 case 'M':
                     string path = ReadZeroEnded(request);
-                    bool gone = files.Remove(path) || (folders.Any(f => Parent(f) == path) || files.Keys.Any(f => Parent(f) == path) ? false : path != "" && folders.Remove(path));
+                    // A file goes at once; a folder only when it holds nothing.
+                    bool empty = !folders.Any(f => Parent(f) == path) && !files.Keys.Any(f => Parent(f) == path);
+                    bool gone = files.Remove(path) || (empty && path != "" && folders.Remove(path));
                     Reply(true, gone ? Ok : NotFound);
                     break;
                 case 'E':

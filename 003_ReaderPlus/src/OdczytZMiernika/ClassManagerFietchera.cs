@@ -246,12 +246,13 @@ namespace ReaderPlus.OdczytZMiernika
             if (_busy) return false;
             // "Auto", or a name that is no port but its own description (a localised "Auto"),
             // stands for every port.
-            bool auto = port == null || port.PortName == "Auto" || (port.PortName == port.FriendlyName && !Link.Ports().Contains(port.PortName));
-            List<string> ports = auto ? null : new List<string> { port.PortName };
+            List<string> known = Link.Ports();
+            bool auto = port == null || port.PortName == "Auto" || (port.PortName == port.FriendlyName && !known.Contains(port.PortName));
+            List<string> ports = auto ? known : new List<string> { port.PortName };
             return Run(delegate
             {
                 List<MeterDevice> found = new List<MeterDevice>();
-                foreach (string name in ports ?? Link.Ports())
+                foreach (string name in ports)
                 {
                     try
                     {
