@@ -43,6 +43,7 @@ public class FenleZaDeviceTests
         SDSFile sds = new SDSFile();
         Assert.True(sds.WriteAllBytes("A:/N.TXT", Encoding.ASCII.GetBytes("meter note")));
         Assert.True(sds.Exists("A:/N.TXT"));
+        Assert.Equal(Permission.PERM_READ | Permission.PERM_WRITE, sds.GetPermission("A:/N.TXT"));
         Assert.Equal("note", Encoding.ASCII.GetString(sds.ReadBytes("A:/N.TXT", 6, 4)));
         Assert.True(sds.Delete("A:/N.TXT"));
         Assert.False(sds.Exists("A:/N.TXT"));

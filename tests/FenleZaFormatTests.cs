@@ -1,3 +1,4 @@
+using FenleZa;
 using FenleZa.Fullwypas.ArchiveSystem;
 using FenleZa.Fullwypas.CharacterConversion;
 using Xunit;
@@ -16,6 +17,31 @@ public class FenleZaFormatTests
         Assert.Equal(2, (int)back.Version);
         Assert.Equal(7, (int)back.Revision);
         Assert.StartsWith("MPI-530", back.MeterDescription);
+    }
+
+    [Fact]
+    public void HeaderReadTwiceFromTheSameBytesGivesTheSameFields()
+    {
+        byte[] bytes = new ArchiveHeader(ArchiveType.REGS, 0x0203, 17, "MPI-530").GetBytes();
+        new ArchiveHeader(bytes);
+        ArchiveHeader again = new ArchiveHeader(bytes);
+        Assert.Equal(0x0203, (int)again.Version);
+        Assert.Equal(17, (int)again.Revision);
+    }
+
+    [Fact]
+    public void ProgressIsThePositionWithinTheElementsRange()
+    {
+        ProgressElement element = new ProgressElement(100, 300);
+        Assert.Equal(0, element.CurrentProgress);
+        element.Update(200);
+        Assert.Equal(50, element.CurrentProgress);
+    }
+
+    [Fact]
+    public void TextWithSubscriptsFormatsAsItsJoinedPieces()
+    {
+        Assert.Equal("UL1", string.Format("{0}", new Telbetor.TextWithSubscripts("U", "L1")));
     }
 
     [Fact]

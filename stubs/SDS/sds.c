@@ -120,29 +120,38 @@ unsigned char removeEntry(const char *path)
     return remove(name) == 0 ? OK : NOTFOUND;
 }
 
-/* A path starts listing that folder and gives its first entry; "" gives the next one. */
+static unsigned char entryOf(const char *file, const char *base, char *name, unsigned char *attributes, unsigned char *fileSystemType, unsigned *size)
+{
+    struct stat st;
+    if (stat(file, &st) != 0) return NOTFOUND;
+    snprintf(name, 16, "%.15s", base);
+    *attributes = S_ISDIR(st.st_mode) ? 0x10 : 0;
+    *fileSystemType = (st.st_mode & S_IWUSR) ? 3 : 1;
+    *size = (unsigned)st.st_size;
+    return OK;
+}
+
+/* A folder path starts listing that folder and gives its first entry; "" gives the next one.
+ * A file path gives that file's own entry. */
 unsigned char getEntry(const char *path, char *name, unsigned char *attributes, unsigned char *fileSystemType, unsigned *size)
 {
-    char folder[4096], entry[8192];
+    char entry[8192];
     static char current[4096];
     struct dirent *e;
     struct stat st;
     if (path[0]) {
+        local(path, entry, sizeof current);
+        if (stat(entry, &st) == 0 && !S_ISDIR(st.st_mode))
+            return entryOf(entry, strrchr(entry, '/') + 1, name, attributes, fileSystemType, size);
         if (listing) closedir(listing);
-        local(path, current, sizeof current);
+        snprintf(current, sizeof current, "%.4095s", entry);
         listing = opendir(current);
     }
     if (!listing) return NOTFOUND;
     do e = readdir(listing); while (e && e->d_name[0] == '.');
     if (!e) { closedir(listing); listing = NULL; return NOTFOUND; }
-    snprintf(folder, sizeof folder, "%s", current);
-    snprintf(entry, sizeof entry, "%s/%s", folder, e->d_name);
-    stat(entry, &st);
-    snprintf(name, 16, "%s", e->d_name);
-    *attributes = S_ISDIR(st.st_mode) ? 0x10 : 0;
-    *fileSystemType = (st.st_mode & S_IWUSR) ? 3 : 1;
-    *size = (unsigned)st.st_size;
-    return OK;
+    snprintf(entry, sizeof entry, "%s/%s", current, e->d_name);
+    return entryOf(entry, e->d_name, name, attributes, fileSystemType, size);
 }
 
 unsigned char readEntry(const char *path, void *buffer, unsigned offset, unsigned length)

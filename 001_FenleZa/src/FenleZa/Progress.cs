@@ -194,10 +194,10 @@ namespace FenleZa
                 }
                 else
                 {
-                    // The percentage uses m_CurrentValue alone and does not subtract m_StartValue.
-                    // Example: current 1 with a range of 3 gives ceil(33.3) = 34.
+                    // The percentage of the position within the range.
+                    // Example: current 1 past the start with a range of 3 gives ceil(33.3) = 34.
                     int currentProgress = (int)Math.Ceiling(
-                        ((m_CurrentValue * 100d) / difference));
+                        (((m_CurrentValue - m_StartValue) * 100d) / difference));
 
                     // Clamped to 0..100 so values outside the range, or a range with negative
                     // difference, stay a valid percentage.

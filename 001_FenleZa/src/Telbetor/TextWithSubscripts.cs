@@ -70,10 +70,9 @@ namespace Telbetor
         }
 
         /// <summary>
-        /// Joins all pieces without marking subscripts, and it hides object.ToString rather than
-        /// overriding it.
+        /// Joins all pieces without marking subscripts.
         /// </summary>
-        public String ToString()
+        public override String ToString()
         {
             string result = string.Empty;
             while (MoveNext())

@@ -31,12 +31,9 @@ namespace FenleZa.Fullwypas.ArchiveSystem
                 // 6, and 8 ASCII description bytes at 8.
                 string zp = new string(Encoding.ASCII.GetChars(data, 0, 4));
                 this.m_ArchiveType = (ArchiveType)Enum.Parse(typeof(ArchiveType), zp);
-                // The caller's array is reversed in place to read big-endian values, so data is
-                // changed after the call.
-                Array.Reverse(data, 4, 2);
-                this.m_ArchiveVersion = BitConverter.ToUInt16(data, 4);
-                Array.Reverse(data, 6, 2);
-                this.m_ArchiveRevision = BitConverter.ToUInt16(data, 6);
+                // The big-endian values are read without changing the caller's array.
+                this.m_ArchiveVersion = (ushort)((data[4] << 8) | data[5]);
+                this.m_ArchiveRevision = (ushort)((data[6] << 8) | data[7]);
                 // Any parse failure is swallowed, and the fields read so far keep their values.
                 this.m_MeterDescription = new string(Encoding.ASCII.GetChars(data, 8, 8));
             }
