@@ -36,18 +36,38 @@ public class ConfigurationTests
         return Ui.All(frm).OfType<KryptonDataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Text"].Value).ToList();
     }
 
-    [Fact]
-    public void Mpi530NamesAreChangedSentAndReadBack()
+    /// <summary>The names of one settingSet of the meter's image, in order.</summary>
+    private static string[] ImageNames(string meters, string set)
     {
-        Ui.CopyMeters();
+        return System.Xml.Linq.XDocument.Load(Path.Combine(meters, "MPI-530_A12345.xml")).Descendants("settingSet")
+            .First(s => (string)s.Element("name") == set).Descendants("text").Select(t => t.Value).ToArray();
+    }
+
+    [Fact]
+    public void Mpi530NamesAreChangedAddedDeletedSentAndReadBack()
+    {
+        string meters = Ui.CopyMeters();
         Configure("MPI-530", frm =>
         {
             Assert.Equal("Rozdzielnia", ObjectNames(frm)[0]);
-            Ui.All(frm).OfType<KryptonDataGridView>().First().Rows[0].Cells["Text"].Value = "Garaż";
+            KryptonDataGridView objects = Ui.Find<KryptonDataGridView>(frm, "dataGridViewObiects");
+            objects.Rows[0].Cells["Text"].Value = "Garaż";
+            Ui.Find<KryptonButton>(frm, "buttonAddObiectName").PerformClick();
+            objects.EditingControl.Text = "Strych";
+            objects.EndEdit();
+            objects.CurrentCell = objects.Rows[1].Cells["Text"];
+            Ui.Find<KryptonButton>(frm, "buttonDeleteObuectName").PerformClick();
+            KryptonNavigator tabs = Ui.Find<KryptonNavigator>(frm);
+            tabs.SelectedIndex = 1;
+            KryptonDataGridView points = Ui.Find<KryptonDataGridView>(frm, "dataGridViewPointName");
+            points.CurrentCell = points.Rows[points.RowCount - 1].Cells["Text"];
+            Ui.Find<KryptonButton>(frm, "buttonDeletePointName").PerformClick();
             Ui.Find<KryptonButton>(frm, "buttonSend").PerformClick();
             Ui.Until(() => frm.DialogResult == DialogResult.OK);
         });
-        Configure("MPI-530", frm => Assert.Equal("Garaż", ObjectNames(frm)[0]));
+        Assert.Equal(new[] { "Garaż", "Łazienka", "Pokój", "Strych" }, ImageNames(meters, "Objects descriptions"));
+        Assert.Equal(new[] { "Gniazdo", "Oświetlenie" }, ImageNames(meters, "Measurement points descriptions"));
+        Configure("MPI-530", frm => Assert.Equal(new[] { "Garaż", "Łazienka", "Pokój", "Strych" }, ObjectNames(frm)));
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Toolkit
@@ -395,6 +396,27 @@ namespace ComponentFactory.Krypton.Toolkit
         {
             try { base.AutoResizeRowHeadersWidth(mode); }
             catch (ArgumentOutOfRangeException) { RowHeadersWidth = 4; }
+        }
+
+        /// <summary>Mono leaves it unset: while the grid has rows, the first displayed row's cell in the first visible column.</summary>
+        public new DataGridViewCell FirstDisplayedCell
+        {
+            get
+            {
+                DataGridViewColumn column = Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
+                return base.FirstDisplayedCell ?? (RowCount > 0 && column != null ? Rows[Math.Max(FirstDisplayedScrollingRowIndex, 0)].Cells[column.Index] : null);
+            }
+        }
+
+        /// <summary>Mono keeps a bound list's old position when the list comes back shorter; its position is refreshed first.</summary>
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                if (value != null) (BindingContext?[value] as CurrencyManager)?.Refresh();
+                base.DataSource = value;
+            }
         }
     }
 
