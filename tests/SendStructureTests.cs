@@ -11,18 +11,33 @@ using Xunit;
 
 public class SendStructureTests
 {
-    /// <summary>Runs the send dialog that is opening: finds the MPI-530 and sends to client slot 3.</summary>
-    private static void SendToSlot3(frmSender frm)
+    /// <summary>
+    /// Runs the send dialog that is opening: finds the MPI-530 and sends to client slot 3 (after the
+    /// action, when one is given); gives the texts that the page showed while the dialog was open.
+    /// </summary>
+    private static List<string> SendToSlot3(frmSender frm, System.Action beforeSend = null)
     {
         bool closed = false;
+        List<string> seen = new List<string>();
         frm.FormClosed += delegate { closed = true; };
         Ui.Find<KryptonButton>(frm, "buttonStartSearch").PerformClick();
         Ui.Until(() => Ui.All(frm).OfType<KryptonCheckButton>().Any());
         Ui.All(frm).OfType<KryptonCheckButton>().First().PerformClick();
         Ui.Until(() => Ui.Find<ListBox>(frm, "listSlots") != null);
         Ui.Find<ListBox>(frm, "listSlots").SelectedIndex = 2;
+        beforeSend?.Invoke();
         Ui.Find<KryptonButton>(frm, "buttonSend").PerformClick();
-        Ui.Until(() => closed);
+        Ui.Until(() =>
+        {
+            if (!closed) seen.AddRange(Ui.All(frm).OfType<Label>().Where(l => l.Visible).Select(l => l.Text));
+            return closed;
+        });
+        return seen;
+    }
+
+    private static Klient OneObjectClient(string name)
+    {
+        return new Klient { Name = name, Description = "", Adress = "", City = "", ZipCode = "", elementy = new List<StructureElement> { new StructureElement { Level = 0, Text = "Obiekt", Key = 0 } } };
     }
 
     [Fact]
@@ -37,8 +52,10 @@ public class SendStructureTests
             owner.OpenDataFile(data.filePath);
             TreeView tree = Ui.Find<TreeView>(owner, "tree");
             tree.SelectedNode = Ui.AllNodes(tree.Nodes).First(n => n.Text == "Szkoła nr 5");
-            Ui.OnNextDialog<frmSender>(SendToSlot3);
+            List<string> seen = null;
+            Ui.OnNextDialog<frmSender>(frm => seen = SendToSlot3(frm));
             ((ToolStripMenuItem)Ui.Find<MenuStrip>(owner).Items["menuMeter"]).DropDownItems["menuSend"].PerformClick();
+            Assert.Contains("Wysłano", seen);
         }
         DataMeterVAL5Class readBack = ReadFromMeterTests.ReadMpi530(frm =>
         {
@@ -50,6 +67,20 @@ public class SendStructureTests
         Assert.Contains("Rozdzielnia RG", nodes);
         Assert.Contains("Obwód 1", nodes);
         Assert.Contains("Gniazdo 1", readBack.Data.Tables["Rows"].Rows.Cast<System.Data.DataRow>().Select(r => r["Name"] as string));
+    }
+
+    [Fact]
+    public void SendToAMeterThatIsGoneShowsTheConnectionErrorBeforeTheWindowCloses()
+    {
+        string meters = Ui.CopyMeters();
+        using (ReaderForm owner = new ReaderForm())
+        using (frmSender frm = new frmSender(owner.KryptonManager, owner.Lang, OneObjectClient("Nowy"), new Dictionary<object, List<string>> { { 0, new List<string>() } }))
+        {
+            owner.Show();
+            List<string> seen = null;
+            Ui.Modal(frm, () => seen = SendToSlot3(frm, () => File.Delete(Path.Combine(meters, "MPI-530_A12345.xml"))), owner);
+            Assert.Contains("Błąd połączenia z miernikiem (kod 2)", seen);
+        }
     }
 
     [Theory]

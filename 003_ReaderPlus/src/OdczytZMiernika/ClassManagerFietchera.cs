@@ -407,7 +407,7 @@ namespace ReaderPlus.OdczytZMiernika
             {
                 Link.WriteClient(meter.comPort.PortName, meter.Pin, clientIndex, File.ReadAllText(xmlPath));
                 return OperacyjneMethody.Ok;
-            }, result => end(Convert.ToInt32(result)), progress, true);
+            }, result => end(Convert.ToInt32(result)), progress, true, false);
         }
 
         private string WriteTemporary(string kind, string xml)
@@ -420,11 +420,13 @@ namespace ReaderPlus.OdczytZMiernika
         /// <summary>
         /// Runs work on its own thread while the link transfers, reporting progress, and hands its
         /// result to the end callback on the thread that started it, or else on the thread that
-        /// made the manager (where that thread has a message loop). A result that is not the work's own is a code: Cancel after
-        /// BreakAllAction, NoConnection when no meter answers, NoResponse when the meter refuses,
-        /// InternalError otherwise; the searches and analyses then get null.
+        /// made the manager (where that thread has a message loop); without onCaller, on its own
+        /// thread (the structure send's end marshals itself and pauses there). A result that is
+        /// not the work's own is a code: Cancel after BreakAllAction, NoConnection when no meter
+        /// answers, NoResponse when the meter refuses, InternalError otherwise; the searches and
+        /// analyses then get null.
         /// </summary>
-        private bool Run(Func<object> work, Action<object> end, eventReadProgres progress, bool codes)
+        private bool Run(Func<object> work, Action<object> end, eventReadProgres progress, bool codes, bool onCaller = true)
         {
             lock (this)
             {
@@ -452,7 +454,7 @@ namespace ReaderPlus.OdczytZMiernika
                 catch (Exception exc) { Logger.WriteError(exc); result = OperacyjneMethody.InternalError; }
                 if (result is OperacyjneMethody && !codes) result = null;
                 _busy = false;
-                if (caller != null && !(caller.GetType() == typeof(SynchronizationContext))) caller.Post(r => end(r), result);
+                if (onCaller && caller != null && !(caller.GetType() == typeof(SynchronizationContext))) caller.Post(r => end(r), result);
                 else end(result);
             });
             thread.IsBackground = true;
