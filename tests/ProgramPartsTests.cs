@@ -44,15 +44,15 @@ public class ProgramPartsTests
     }
 
     [Theory]
-    [InlineData(Telbetor.MemoryType.Bank, "<bank number='1'><cell number='4'>{0}</cell></bank>")]
-    [InlineData(Telbetor.MemoryType.Cell, "<cell number='2'>{0}</cell>")]
-    [InlineData(Telbetor.MemoryType.Logger, "<registration number='0' recordsCount='1'><resultSet><timeResult><resultID>23256</resultID><value>0</value></timeResult><timeResult><resultID>23257</resultID><value>60</value></timeResult></resultSet><record>{0}</record></registration>")]
-    [InlineData(Telbetor.MemoryType.client, "<client number='1' path='Customer_000' name='K' description='' address='' city='' zipcode=''><measurementObject path='O' name='Obj'><measurementPoint path='p' name='P'>{0}</measurementPoint></measurementObject></client>")]
-    [InlineData(Telbetor.MemoryType.snapshot, "<snapshot>{0}</snapshot>")]
-    public void ParsedMeterXmlIsSavedInADataFileAndOpensAgain(Telbetor.MemoryType kind, string body)
+    [InlineData("PAT-800", Telbetor.MemoryType.Bank, "<bank number='1'><cell number='4'>{0}</cell></bank>")]
+    [InlineData("MPI-530", Telbetor.MemoryType.Cell, "<cell number='2'>{0}</cell>")]
+    [InlineData("MPI-530", Telbetor.MemoryType.Logger, "<registration number='0' recordsCount='1'><resultSet><timeResult><resultID>23256</resultID><value>0</value></timeResult><timeResult><resultID>23257</resultID><value>60</value></timeResult></resultSet><record>{0}</record></registration>")]
+    [InlineData("MPI-530", Telbetor.MemoryType.client, "<client number='1' path='Customer_000' name='K' description='' address='' city='' zipcode=''><measurementObject path='O' name='Obj'><measurementPoint path='p' name='P'>{0}</measurementPoint></measurementObject></client>")]
+    [InlineData("PAT-801", Telbetor.MemoryType.snapshot, "<snapshot>{0}</snapshot>")]
+    public void ParsedMeterXmlIsSavedInADataFileAndOpensAgain(string model, Telbetor.MemoryType kind, string body)
     {
         string xml = Path.GetTempFileName();
-        File.WriteAllText(xml, "<data model='MPI-530' SN='S1'>" + string.Format(body, Result(1401, "230.1")) + "</data>");
+        File.WriteAllText(xml, "<data model='" + model + "' SN='S1'>" + string.Format(body, Result(1401, "230.1")) + "</data>");
         string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".val5");
         DataMeterVAL5Class data = new DataMeterVAL5Class(file, Polish());
         data.Open(true);
@@ -66,7 +66,8 @@ public class ProgramPartsTests
         DataMeterVAL5Class again = new DataMeterVAL5Class(file, null);
         again.Open(false);
         Assert.Contains(again.Data.Tables["Values"].Rows.Cast<System.Data.DataRow>(), v => (string)v["Value"] == "230.1 V");
-        Assert.Equal("MPI_530", again.Data.Tables["Tree"].Rows[0]["Model"]);
+        Assert.Equal(model, again.Data.Tables["Tree"].Rows[0]["Model"]);
+        Assert.Equal(model + " S1", again.Data.Tables["Tree"].Rows[0]["Name"]);
     }
 
     [Fact]
@@ -88,6 +89,36 @@ public class ProgramPartsTests
             Assert.True(form.CloseFile());
             Assert.Equal(0, tree.Nodes.Count);
         }
+    }
+
+    [Fact]
+    public void FileThatIsNotADataFileOrIsMissingIsRefusedAndLeftAsItWas()
+    {
+        string pat = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".val5");
+        string text = "<?xml version='1.0'?><meter model='PAT-800' SN='P5001'><bank number='1' /></meter>";
+        File.WriteAllText(pat, text);
+        string missing = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".val5");
+        List<string> messages = new List<string>();
+        KryptonMessageBox.TestAnswer = message => { messages.Add(message); return DialogResult.OK; };
+        try
+        {
+            using (ReaderForm form = new ReaderForm())
+            {
+                form.OpenDataFile(pat);
+                Assert.Null(form.OpenedFile);
+                form.OpenDataFile(missing);
+                Assert.Null(form.OpenedFile);
+                form.CloseFile();
+            }
+        }
+        finally
+        {
+            KryptonMessageBox.TestAnswer = null;
+        }
+        Assert.Equal("Nie można otworzyć pliku: " + pat, messages[0]);
+        Assert.StartsWith("Nie można otworzyć pliku: ", messages[1]);
+        Assert.Equal(text, File.ReadAllText(pat));
+        Assert.False(File.Exists(missing));
     }
 
     private static T Wait<T>(System.Func<System.Action<T>, bool> start)

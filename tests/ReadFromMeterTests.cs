@@ -67,6 +67,7 @@ public class ReadFromMeterTests
         Ui.CopyMeters();
         DataMeterVAL5Class data = ReadMpi530(frm =>
         {
+            Assert.Equal("Rejestracje", Ui.Find<KryptonHeaderGroup>(frm, "groupLogger").ValuesPrimary.Heading);
             Uncheck(frm, "buttonReadLogger");
             Uncheck(frm, "buttonReadClients");
             Uncheck(frm, "buttonReadSnapShot");
@@ -113,8 +114,8 @@ public class ReadFromMeterTests
         }
     }
 
-    [Fact]
-    public void BackButtonCancelsARunningRead()
+    /// <summary>Opens the read dialog on the MPI-530's read choice, runs the script and closes the dialog.</summary>
+    private static void OnReadChoice(System.Action<frmReadFromMeter> script)
     {
         Ui.CopyMeters();
         using (ReaderForm owner = new ReaderForm())
@@ -125,13 +126,43 @@ public class ReadFromMeterTests
             {
                 PickMeter(frm, "MPI-530");
                 Ui.Until(() => Ui.Find<KryptonButton>(frm, "buttonReadCustom") != null);
-                Ui.Find<KryptonButton>(frm, "buttonReadCustom").PerformClick();
-                Ui.Find<KryptonButton>(frm, "buttonBack").PerformClick();
-                Assert.NotNull(Ui.Find<KryptonButton>(frm, "buttonReadCustom"));
-                Assert.Null(frm.PlikDanych);
+                script(frm);
                 frm.Close();
             });
         }
+    }
+
+    [Fact]
+    public void BackButtonCancelsARunningRead()
+    {
+        OnReadChoice(frm =>
+        {
+            Ui.Find<KryptonButton>(frm, "buttonReadCustom").PerformClick();
+            Ui.Find<KryptonButton>(frm, "buttonBack").PerformClick();
+            Assert.NotNull(Ui.Find<KryptonButton>(frm, "buttonReadCustom"));
+            Assert.Null(frm.PlikDanych);
+        });
+    }
+
+    [Fact]
+    public void BackBetweenTwoClientReadsReturnsAndReadsNoMore()
+    {
+        OnReadChoice(frm =>
+        {
+            Uncheck(frm, "buttonReadMemory");
+            Uncheck(frm, "buttonReadLogger");
+            Uncheck(frm, "buttonReadSnapShot");
+            Ui.Find<KryptonButton>(frm, "buttonReadCustom").PerformClick();
+            ClassManagerFietchera manager = (ClassManagerFietchera)typeof(frmReadFromMeter).GetField("managerFietchera", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(frm);
+            Ui.Until(() => manager.isBusy);
+            Ui.Until(() => !manager.isBusy);
+            // The first client is read: back is clicked as the read's end arrives.
+            progressControlClass clients = Ui.Find<progressControlClass>(frm);
+            frm.BeginInvoke(new System.Action(Ui.Find<KryptonButton>(frm, "buttonBack").PerformClick));
+            Ui.Until(() => Ui.Find<KryptonButton>(frm, "buttonReadCustom") != null, 5);
+            Assert.Equal("Klienci: 1 z 2", clients.Text);
+            Assert.False(manager.isBusy);
+        });
     }
 
     [Theory]
@@ -141,6 +172,9 @@ public class ReadFromMeterTests
     {
         Ui.CopyMeters();
         using (frmReadFromMeter frm = new frmReadFromMeter(new KryptonManager(), language, null, ReaderForm.MeterTyp.All, null))
+        {
             Assert.Equal("Wyszukiwanie miernika", Ui.Find<KryptonLabel>(frm, "labelTitle").Text);
+            Assert.Equal("Odczyt z miernika", frm.Text);
+        }
     }
 }

@@ -44,11 +44,13 @@ namespace ReaderPlus
 
         /// <summary>
         /// Gives every control under the collection whose Tag is a key of the section its text;
-        /// controls whose key the section lacks keep theirs. The form flag says the collection is
-        /// a whole form's.
+        /// controls whose key the section lacks keep theirs. With the form flag, the form that holds
+        /// the collection takes the section's labelTitle as its caption.
         /// </summary>
         public void WczytajAutoDlaKontenera(Control.ControlCollection controls, bool form, string section)
         {
+            if (form && Find(section, "labelTitle") != null && controls.Owner?.FindForm() is Form owner)
+                owner.Text = ReadString(section, "labelTitle", owner.Text);
             foreach (Control control in controls)
             {
                 if (control.Tag is string key && Find(section, key) != null)
@@ -59,7 +61,7 @@ namespace ReaderPlus
                 if (control is KryptonHeaderGroup group)
                     foreach (ButtonSpecHeaderGroup spec in group.ButtonSpecs)
                         if (spec.Tag is string specKey && Find(section, specKey) != null) spec.Text = ReadString(section, specKey, specKey);
-                WczytajAutoDlaKontenera(control.Controls, form, section);
+                WczytajAutoDlaKontenera(control.Controls, false, section);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 
 namespace ReaderPlus.DostawcaDanych
 {
@@ -10,11 +11,11 @@ namespace ReaderPlus.DostawcaDanych
     {
         public DataMeterDPEClass(string filePath, Lang lang) : base(filePath, lang) { }
 
-        /// <summary>Adds what this file holds to the .dpe file at targetPath.</summary>
+        /// <summary>Adds what this file holds to the .dpe file at targetPath, made when it is missing.</summary>
         public void copyDataToFile(string targetPath)
         {
             DataMeterDPEClass target = new DataMeterDPEClass(targetPath, _lang);
-            target.Open(false);
+            target.Open(!File.Exists(targetPath));
             Dictionary<object, object> treeIDs = new Dictionary<object, object>();
             Dictionary<object, object> rowIDs = new Dictionary<object, object>();
             lock (Data)

@@ -4,6 +4,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml;
 
 namespace ReaderPlus.DostawcaDanych
 {
@@ -75,14 +76,22 @@ namespace ReaderPlus.DostawcaDanych
         /// <summary>The open file's tables; null while it is closed.</summary>
         public DataSet Data { get { return _data; } }
 
-        /// <summary>Opens the file; with createNew, or when it does not exist, starts it empty.</summary>
+        /// <summary>
+        /// Opens the file; with createNew it starts empty. A file that is missing or is not a data
+        /// file is refused, and left as it is.
+        /// </summary>
         public void Open(bool createNew)
         {
-            _data = NewDataSet();
-            if (!createNew && File.Exists(_filePath))
-                _data.ReadXml(_filePath, XmlReadMode.IgnoreSchema);
-            else
-                Save();
+            DataSet data = NewDataSet();
+            if (!createNew)
+            {
+                using (XmlReader reader = XmlReader.Create(_filePath))
+                    if (reader.MoveToContent() != XmlNodeType.Element || reader.LocalName != data.DataSetName)
+                        throw new InvalidDataException(_filePath);
+                data.ReadXml(_filePath, XmlReadMode.IgnoreSchema);
+            }
+            _data = data;
+            if (createNew) Save();
         }
 
         /// <summary>Writes the file and releases it.</summary>
@@ -151,7 +160,7 @@ namespace ReaderPlus.DostawcaDanych
 
         internal AdresDocelowy StartAddMeterTest(xmlTelbetorFietcherParser.ReadDataInfo info)
         {
-            return new AdresDocelowy(AddTreeNode(null, "meter", info.miernik + " " + info.serial, V("Model", info.miernik), V("Serial", info.serial), V("MemoryType", info.analiseStoryedType), V("Description", DateTime.Now.ToString("s"))));
+            return new AdresDocelowy(AddTreeNode(null, "meter", info.model + " " + info.serial, V("Model", info.model), V("Serial", info.serial), V("MemoryType", info.analiseStoryedType), V("Description", DateTime.Now.ToString("s"))));
         }
 
         /// <summary>Closes the meter test: what it holds is written to the file.</summary>

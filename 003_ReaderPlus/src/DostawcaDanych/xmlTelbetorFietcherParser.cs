@@ -182,6 +182,7 @@ namespace ReaderPlus.DostawcaDanych
                     Object _tmp = Enum.Parse(typeof(Telbetor.MeterModel), rootNode.Attributes[i].Value.Trim().Replace("-", null));
                     if (_tmp != null)
                         this._readDataInfo.miernik = (Telbetor.MeterModel)_tmp;
+                    this._readDataInfo.model = rootNode.Attributes[i].Value.Trim();
                 }
                 else if (rootNode.Attributes[i].Name == "SN")
                     this._readDataInfo.serial = rootNode.Attributes[i].Value;
@@ -1128,6 +1129,8 @@ namespace ReaderPlus.DostawcaDanych
         internal class ReadDataInfo
         {
             internal Telbetor.MeterModel miernik;
+            // the model as the meter or file names it (PAT-800, PAT-801 share one MeterModel)
+            internal string model;
             internal string serial;
             internal Telbetor.MemoryType analiseStoryedType;
             internal string rootStructure;

@@ -189,6 +189,7 @@ namespace ReaderPlus.OdczytZMiernika {
             this.groupLogger.Panel.Controls.Add(this.dataGridViewLogger);
             this.groupLogger.Size = new System.Drawing.Size(326, 111);
             this.groupLogger.TabIndex = 5;
+            this.groupLogger.Tag = "groupLogger";
             this.groupLogger.ValuesPrimary.Heading = "groupLogger";
             this.groupLogger.ValuesPrimary.Image = ((System.Drawing.Image)(resources.GetObject("groupLogger.ValuesPrimary.Image")));
             // 

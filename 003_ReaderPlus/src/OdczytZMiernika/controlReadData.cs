@@ -149,6 +149,7 @@ namespace ReaderPlus.OdczytZMiernika {
 		void _StartRead_Invoke(){
 			if(breakFlag){
 				PernamentEndByUser();
+				return;
 			}
 			
 			// Storage acts as a queue: the head entry is the area being read, and it is removed
@@ -209,12 +210,11 @@ namespace ReaderPlus.OdczytZMiernika {
 						if(xmlFileListToParse==null)xmlFileListToParse=new List<string>();
 						xmlFileListToParse.Add(xmlFilePath);
 						
-						// Blocks the UI thread for one second between client reads; DoEvents then
-						// handles the messages that piled up.
-						System.Threading.Thread.Sleep(1000);
-						Application.DoEvents();
-						
-						StartRead();
+						// Pauses one second between client reads; the next read starts from a
+						// one-shot timer, so the user's clicks are not handled inside the read.
+						Timer pause=new Timer{Interval=1000};
+						pause.Tick+=delegate{pause.Dispose();StartRead();};
+						pause.Start();
 						return;
 					}
 				}
