@@ -8,14 +8,14 @@ internal enum EnumPrefix
     G = 9,
     M = 6,
     k = 3,
-    d = 2,
+    d = -1,
     /// <summary>
     /// NaN has exponent zero, so it leaves a value unscaled.
     /// </summary>
     NaN = 0,
     m = -3,
-    n = -6,
-    μ = -9,
+    n = -9,
+    μ = -6,
     p = -12
 };
 
