@@ -28,6 +28,15 @@ public class FenleZaDeviceTests
     }
 
     [Fact]
+    public void PageWhoseChunkReadFailsMidwayIsNoPage()
+    {
+        int queries = 0;
+        SerialAccessCommand device = new SerialAccessCommand(new SerialDevice.DevicePort(),
+            (port, query, expected, crc) => ++queries == 4 ? throw new IOException("link lost") : Program.SimpleQuery(port, query, expected, crc), Program.QueryWithCallback);
+        Assert.Null(new FullwypasRawDataFlashPageAccess(device).ReadPage("A", 5));
+    }
+
+    [Fact]
     public void CorruptedReplyIsRefusedByItsCrc()
     {
         byte[] frame = Crc.Add(new byte[] { 2, (byte)'K', (byte)'l' });

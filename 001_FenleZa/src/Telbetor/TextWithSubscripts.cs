@@ -70,14 +70,14 @@ namespace Telbetor
         }
 
         /// <summary>
-        /// Joins all pieces without marking subscripts.
+        /// Joins all pieces without marking subscripts, and leaves the caller's position as it was.
         /// </summary>
         public override String ToString()
         {
             string result = string.Empty;
-            while (MoveNext())
+            foreach (string text in m_Texts)
             {
-                result += Current;
+                result += text;
             }
             return result;
         }

@@ -39,8 +39,9 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
         }
             catch (System.Exception ex)
             {
+                // A chunk that fails with an exception fails the page, like one that is missing.
+                return null;
             }
-            // If an exception happens, the bytes gathered so far are returned instead of null.
             return data.ToArray();
         }
 

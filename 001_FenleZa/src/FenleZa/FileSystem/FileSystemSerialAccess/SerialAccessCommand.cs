@@ -282,6 +282,10 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
                                 return true;
                             }
                         }
+
+                        // Three bytes that are not the terminator begin a data frame: wait for
+                        // the rest of it.
+                        break;
                     }
                     else
                     {

@@ -16,11 +16,18 @@ namespace FenleZa.FileSystem.SDS
                 if (imageSize > 0)
                 {
                     IntPtr imageBuffer = Marshal.AllocHGlobal((int)imageSize);
-                    if (SDS.upload(path, imageBuffer, out imageSize) == (byte)1)
+                    try
                     {
-                        data = new byte[imageSize];
-                        Marshal.Copy(imageBuffer, data, 0, (int)imageSize);
-                        return true;
+                        if (SDS.upload(path, imageBuffer, out imageSize) == (byte)1)
+                        {
+                            data = new byte[imageSize];
+                            Marshal.Copy(imageBuffer, data, 0, (int)imageSize);
+                            return true;
+                        }
+                    }
+                    finally
+                    {
+                        Marshal.FreeHGlobal(imageBuffer);
                     }
                 }
             }
@@ -31,10 +38,17 @@ namespace FenleZa.FileSystem.SDS
         static public bool Download(string path, byte[] data)
         {
             IntPtr imageBuffer = Marshal.AllocHGlobal(data.Length);
-            Marshal.Copy(data, 0, imageBuffer, data.Length);
+            try
+            {
+                Marshal.Copy(data, 0, imageBuffer, data.Length);
 
-            // Returns true only if the native call reports 1.
-            return SDS.download(path, imageBuffer, (uint)data.Length) == (byte)1;
+                // Returns true only if the native call reports 1.
+                return SDS.download(path, imageBuffer, (uint)data.Length) == (byte)1;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(imageBuffer);
+            }
         }
     }
 }

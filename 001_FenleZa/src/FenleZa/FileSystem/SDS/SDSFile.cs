@@ -167,13 +167,14 @@ namespace FenleZa.FileSystem.SDS
 		public byte[] ReadBytes(string path, uint offset, uint bytesToRead)
 		{
 			byte[] data = null;
+			IntPtr dataptr = IntPtr.Zero;
 			if(SDS.OpenDisc(path))
 			{
 				try
 				{
 					// The buffer holds the full requested length. The returned array has exactly
 					// bytesToRead bytes, whatever the file's actual length.
-					IntPtr dataptr = Marshal.AllocHGlobal((int)bytesToRead);
+					dataptr = Marshal.AllocHGlobal((int)bytesToRead);
 					DOSStatus ds = (DOSStatus)SDS.readEntry(path, dataptr, offset, bytesToRead);
 					if (ds == DOSStatus.STATUS_OK)
 					{
@@ -183,6 +184,10 @@ namespace FenleZa.FileSystem.SDS
 				}
 				catch(Exception)
 				{
+				}
+				finally
+				{
+					Marshal.FreeHGlobal(dataptr);
 				}
 			}
 			return data;
@@ -198,6 +203,7 @@ namespace FenleZa.FileSystem.SDS
 
 		public bool WriteAllBytes(string path, byte[] data)
 		{
+			IntPtr dataPtr = IntPtr.Zero;
 			if(SDS.OpenDisc(path))
 			{
 				try
@@ -205,7 +211,7 @@ namespace FenleZa.FileSystem.SDS
 					if((data == null) || (data.Length == 0))
 						return false;
 
-					IntPtr dataPtr = Marshal.AllocHGlobal(data.Length);
+					dataPtr = Marshal.AllocHGlobal(data.Length);
 					Marshal.Copy(data, 0, dataPtr, data.Length);
 					DOSStatus ds = (DOSStatus)SDS.writeEntry(path, dataPtr, (uint)data.Length);
 					if (ds == DOSStatus.STATUS_OK)
@@ -215,6 +221,10 @@ namespace FenleZa.FileSystem.SDS
 				}
 				catch(Exception)
 				{
+				}
+				finally
+				{
+					Marshal.FreeHGlobal(dataPtr);
 				}
 			}
 			return false;

@@ -38,20 +38,24 @@ namespace FenleZa.FileSystem.SDS
 
         /// <summary>
         /// The value is cached per disc path; the path is recorded only on success, so a failed
-        /// lookup is retried on the next call.
+        /// lookup is retried on the next call and gives uint.MaxValue.
         /// </summary>
         public uint GetFirstPageNumberOfRaw(string discPath)
         {
             if (this.m_LastDiscPath != discPath)
             {
+                this.m_LastDiscPath = "";
+                this.m_FirstRawPageNumber = uint.MaxValue;
                 if (SDS.OpenDisc(discPath))
                 {
                     try
                     {
-                        DOSStatus dosStatus = (DOSStatus)SDS.firstRawPageNumber(discPath, out this.m_FirstRawPageNumber);
+                        uint firstRawPageNumber;
+                        DOSStatus dosStatus = (DOSStatus)SDS.firstRawPageNumber(discPath, out firstRawPageNumber);
 
                         if (dosStatus == DOSStatus.STATUS_SUCCESS)
                         {
+                            this.m_FirstRawPageNumber = firstRawPageNumber;
                             this.m_LastDiscPath = discPath;
                         }
                     }
@@ -61,7 +65,6 @@ namespace FenleZa.FileSystem.SDS
                 }
             }
 
-            // After a failed lookup this can be a stale value or still uint.MaxValue.
             return this.m_FirstRawPageNumber;
         }
 

@@ -11,11 +11,12 @@ namespace FenleZa.FileSystem.SDS
             byte[] blockData = null;
             const uint BLOCK_SIZE = 1024;
 
+            IntPtr blockBuffer = IntPtr.Zero;
             if (SDS.OpenDisc(discPath))
             {
                 try
                 {
-                    IntPtr blockBuffer = Marshal.AllocHGlobal((int)BLOCK_SIZE);
+                    blockBuffer = Marshal.AllocHGlobal((int)BLOCK_SIZE);
 
                     DOSStatus dosStatus = (DOSStatus)SDS.readRawBlock(discPath, pageNumber, blockBuffer, BLOCK_SIZE);
 
@@ -27,6 +28,10 @@ namespace FenleZa.FileSystem.SDS
                 }
                 catch (Exception ex)
                 {
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(blockBuffer);
                 }
             }
 

@@ -11,11 +11,12 @@ namespace FenleZa.FileSystem.SDS
             byte[] pageData = null;
             const uint PAGE_SIZE = 1056;
 
+            IntPtr readBuffer = IntPtr.Zero;
             if (SDS.OpenDisc(discPath))
             {
                 try
                 {
-                    IntPtr readBuffer = Marshal.AllocHGlobal((int)PAGE_SIZE);
+                    readBuffer = Marshal.AllocHGlobal((int)PAGE_SIZE);
 
                     DOSStatus dosStatus = (DOSStatus)SDS.readRawPage(discPath, pageNumber, readBuffer);
 
@@ -29,6 +30,10 @@ namespace FenleZa.FileSystem.SDS
                 catch (Exception ex)
                 {
                 }
+                finally
+                {
+                    Marshal.FreeHGlobal(readBuffer);
+                }
             }
 
             return pageData;
@@ -38,11 +43,12 @@ namespace FenleZa.FileSystem.SDS
         {
             const uint PAGE_SIZE = 1056;
 
+            IntPtr pageData = IntPtr.Zero;
             if (SDS.OpenDisc(discPath))
             {
                 try
                 {
-                    IntPtr pageData = Marshal.AllocHGlobal((int)PAGE_SIZE);
+                    pageData = Marshal.AllocHGlobal((int)PAGE_SIZE);
                     // data is copied whole into a 1056-byte buffer, so a longer array overruns it.
                     Marshal.Copy(data, 0, pageData, data.Length);
                     DOSStatus dosStatus = (DOSStatus)SDS.writeRawPage(discPath, pageNumber, pageData);
@@ -55,6 +61,10 @@ namespace FenleZa.FileSystem.SDS
                 }
                 catch (Exception ex)
                 {
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(pageData);
                 }
             }
 

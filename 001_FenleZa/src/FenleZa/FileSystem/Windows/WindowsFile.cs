@@ -87,12 +87,9 @@ namespace FenleZa.FileSystem.Windows
 		{
 			try
 			{
-				if((filePermission & Permission.PERM_WRITE) == 0)
-				{
-					// This replaces all attributes with ReadOnly. Granting write never clears an
-					// existing ReadOnly flag.
-					System.IO.File.SetAttributes(path, FileAttributes.ReadOnly);
-				}
+				// Only the ReadOnly flag changes: set without write, cleared with it.
+				FileAttributes attributes = System.IO.File.GetAttributes(path);
+				System.IO.File.SetAttributes(path, (filePermission & Permission.PERM_WRITE) == 0 ? attributes | FileAttributes.ReadOnly : attributes & ~FileAttributes.ReadOnly);
 			}
 			catch(Exception)
 			{
@@ -117,9 +114,8 @@ namespace FenleZa.FileSystem.Windows
 		public byte[] ReadAllBytes(string path, Progress.ProgressCallback progressUpdater)
 		{
 			byte[] data = null;
-			// FileInfo.Length throws for a missing file, unlike the non-progress overload, which
-			// returns null.
-			int file_size = (int)new FileInfo(path).Length;
+			// A missing file gives null, as in the non-progress overload.
+			int file_size = System.IO.File.Exists(path) ? (int)new FileInfo(path).Length : 0;
 			if(file_size > 0)
 			{
 				data = ReadBytes(path, 0, (uint)file_size);
@@ -141,7 +137,7 @@ namespace FenleZa.FileSystem.Windows
 				fs.Seek(Seek, SeekOrigin.Begin);
 				// The returned array is clamped to the bytes left after the seek. A seek past the
 				// end yields an empty array.
-				uint lehet = (uint)(fs.Length - fs.Position);
+				uint lehet = (uint)Math.Max(0, fs.Length - fs.Position);
 				data = new byte[lehet < BytesToRead ? lehet : BytesToRead];
 				fs.Read(data, 0, data.Length);
 			}
@@ -232,11 +228,13 @@ namespace FenleZa.FileSystem.Windows
 
 				// OpenOrCreate keeps the existing content. Writing past the end extends the file
 				// and leaves the gap zero-filled.
-				FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
-				BinaryWriter bw = new BinaryWriter(fs);
-				bw.Seek((int)Seek, SeekOrigin.Begin);
-				bw.Write(data);
-				bw.Close();
+				using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate))
+				{
+					BinaryWriter bw = new BinaryWriter(fs);
+					bw.Seek((int)Seek, SeekOrigin.Begin);
+					bw.Write(data);
+					bw.Close();
+				}
 			}
 			catch(Exception)
 			{

@@ -34,11 +34,12 @@ namespace FenleZa.Fullwypas.ArchiveSystem
                 // The big-endian values are read without changing the caller's array.
                 this.m_ArchiveVersion = (ushort)((data[4] << 8) | data[5]);
                 this.m_ArchiveRevision = (ushort)((data[6] << 8) | data[7]);
-                // Any parse failure is swallowed, and the fields read so far keep their values.
                 this.m_MeterDescription = new string(Encoding.ASCII.GetChars(data, 8, 8));
             }
             catch (System.Exception ex)
             {
+                // A header that cannot be read is of no archive type.
+                this.m_ArchiveType = ArchiveType.NOT_SET;
             }
         }
 
