@@ -118,4 +118,42 @@ public class SendStructureTests
             Assert.Contains("P", names);
         }
     }
+
+    [Fact]
+    public void TwoListsLongerThanTheMeterTakesAreBothCutAfterOneQuestionEachOnTheWindowsThread()
+    {
+        string meters = Ui.CopyMeters();
+        Dictionary<object, List<string>> points = new Dictionary<object, List<string>>();
+        List<StructureElement> objects = new List<StructureElement>();
+        foreach (string name in new[] { "A", "B" })
+        {
+            points[name] = Enumerable.Range(0, 1000).Select(i => name + " P" + i).ToList();
+            List<StructureElement> subObjects = Enumerable.Range(0, 1000).Select(i => new StructureElement { Level = 1, Text = name + "-" + i, Key = name + i }).ToList();
+            objects.Add(new StructureElement { Level = 0, Text = name, Key = name, children = subObjects });
+        }
+        Klient klient = new Klient { Name = "Hala", Description = "", Adress = "", City = "", ZipCode = "", elementy = objects };
+        List<bool> askedOnTheWindowsThread = new List<bool>();
+        using (ReaderForm owner = new ReaderForm())
+        using (frmSender frm = new frmSender(owner.KryptonManager, owner.Lang, klient, points))
+        {
+            KryptonMessageBox.TestAnswer = text => { askedOnTheWindowsThread.Add(!frm.InvokeRequired); return DialogResult.Yes; };
+            try
+            {
+                owner.Show();
+                Ui.Modal(frm, () => SendToSlot3(frm), owner);
+            }
+            finally
+            {
+                KryptonMessageBox.TestAnswer = null;
+            }
+        }
+        Assert.Equal(new[] { true, true }, askedOnTheWindowsThread);
+        XElement slot3 = XDocument.Load(Path.Combine(meters, "MPI-530_A12345.xml")).Root.Elements("client").First(c => (int)c.Attribute("number") == 3);
+        foreach (XElement element in slot3.Elements())
+        {
+            Assert.Equal(999, element.Elements().Count(e => e.Name.LocalName.EndsWith("SubObject")));
+            Assert.Equal(999, element.Elements().Count(e => e.Name.LocalName == "measurementPoint"));
+        }
+        Assert.Equal(2, slot3.Elements().Count());
+    }
 }

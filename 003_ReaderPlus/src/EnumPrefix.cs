@@ -7,14 +7,14 @@ enum EnumPrefix
     G = 9,
     M = 6,
     k = 3,
-    d = 2,
+    d = -1,
     /// <summary>
     /// NaN is exponent zero, meaning the reading is used unscaled.
     /// </summary>
     NaN = 0,
     m = -3,
-    n = -6,
-    μ = -9,
+    n = -9,
+    μ = -6,
     p = -12
 
 }

@@ -40,9 +40,10 @@ namespace ReaderPlus
             stream = currasm.GetManifestResourceStream(nazwa);
             if (stream != null)
             {
-                // Image.FromStream expects its stream to stay open while the image is in use. It
-                // is closed here right away, so later use of the image depends on that.
-                zasob = Image.FromStream(stream, true, true);
+                // Image.FromStream needs its stream while the image lives, so a copy that needs
+                // none is returned and the stream is closed.
+                using (Image image = Image.FromStream(stream, true, true))
+                    zasob = new Bitmap(image);
                 stream.Close();
                 stream.Dispose();
             }

@@ -89,13 +89,12 @@ namespace ReaderPlus.DostawcaDanych
                     // opened from the path.
                     settings.CloseInput = true;
                     settings.IgnoreComments = true;
-                    XmlReader r = XmlReader.Create(_plik, settings);
-
-                    plikXML = new XmlDocument();
-                    // If Load throws, the reader is never closed here, so the file handle stays
-                    // open until finalization.
-                    plikXML.Load(r);
-                    r.Close();
+                    using (XmlReader r = XmlReader.Create(_plik, settings))
+                    {
+                        plikXML = new XmlDocument();
+                        plikXML.Load(r);
+                        r.Close();
+                    }
                     // A fresh open clears any earlier user break so the new file can be parsed.
                     breakByUser = false;
                     // Opening succeeds only when the structure check below also passes.
@@ -142,13 +141,12 @@ namespace ReaderPlus.DostawcaDanych
             {
                 if (root.Attributes[i].Name == "model")
                 {
-                    // Enum.Parse throws on an unknown model instead of returning null, so the null
-                    // check never filters anything. Dashes are removed first, so "MPI-530" must
+                    // An unknown model is skipped. Dashes are removed first, so "MPI-530" must
                     // match an enum member written without a dash.
-                    object o = Enum.Parse(typeof(Telbetor.MeterModel), root.Attributes[i].Value.Trim().Replace("-", null));
-                    if (o != null)
+                    Telbetor.MeterModel o;
+                    if (Enum.TryParse(root.Attributes[i].Value.Trim().Replace("-", null), out o))
                     {
-                        _readDataInfo.miernik = (Telbetor.MeterModel)o;
+                        _readDataInfo.miernik = o;
                     }
                 }
                 else if (root.Attributes[i].Name == "SN")
@@ -401,9 +399,8 @@ namespace ReaderPlus.DostawcaDanych
                     }
                     if (wynik != null)
                     {
-                        // Two groups with the same type make Dictionary.Add throw an
-                        // ArgumentException.
-                        wyniki.Add(typ, wynik);
+                        // A later group of the same type, or a second parse, replaces the list.
+                        wyniki[typ] = wynik;
                     }
                 }
             }

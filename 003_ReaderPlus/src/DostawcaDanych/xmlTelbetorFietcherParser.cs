@@ -71,10 +71,12 @@ namespace ReaderPlus.DostawcaDanych
                     settings.CloseInput = true;
                     settings.IgnoreComments = true;
 
-                    XmlReader xmlR = XmlReader.Create(_plik, settings);
-                    plikXML = new XmlDocument();
-                    plikXML.Load(xmlR);
-                    xmlR.Close();
+                    using (XmlReader xmlR = XmlReader.Create(_plik, settings))
+                    {
+                        plikXML = new XmlDocument();
+                        plikXML.Load(xmlR);
+                        xmlR.Close();
+                    }
 
                     List<Dictionary<ClassManagerFietchera.ClientsParameter, string>> clientAddress = new List<Dictionary<ClassManagerFietchera.ClientsParameter, string>>();
 
@@ -132,10 +134,12 @@ namespace ReaderPlus.DostawcaDanych
                     settings.CloseInput = true;
                     settings.IgnoreComments = true;
 
-                    XmlReader xmlR = XmlReader.Create(_plik, settings);
-                    plikXML = new XmlDocument();
-                    plikXML.Load(xmlR);
-                    xmlR.Close();
+                    using (XmlReader xmlR = XmlReader.Create(_plik, settings))
+                    {
+                        plikXML = new XmlDocument();
+                        plikXML.Load(xmlR);
+                        xmlR.Close();
+                    }
 
                     // The result-ID map must be loaded before any parsing thread uses it.
                     this.LoadTelbetorConnectionLink();

@@ -258,9 +258,15 @@ namespace ReaderPlus.Konfiguracja
                 else
                     return;
                 var sw = new System.IO.StreamWriter(saveFileDialog.FileName);
-                for (int i = 0; i < lista.Count; i++)
-                    sw.WriteLine(lista[i].Text);
-                sw.Close();
+                try
+                {
+                    for (int i = 0; i < lista.Count; i++)
+                        sw.WriteLine(lista[i].Text);
+                }
+                finally
+                {
+                    sw.Close();
+                }
                 sw.Dispose();
                 sw = null;
             }

@@ -266,6 +266,7 @@ namespace ReaderPlus.Konfiguracja
 			interfaceLock();
 			groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text", "labelSearching"), ad.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text2", "labelSearching"), true, 2);
 			groupSearching.Visible = true;
+			while (foundListPanel.Controls.Count > 0) foundListPanel.Controls[0].Dispose();
 			foundListPanel.Controls.Clear();
 			meterIconList.Images.Clear();
 			// Subscribed here and removed at the start of the end handler, so repeated searches do

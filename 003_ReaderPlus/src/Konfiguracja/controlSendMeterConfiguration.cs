@@ -170,9 +170,14 @@ namespace ReaderPlus.Konfiguracja
 
         private void StartCommpilingXML(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            this.progresControl.SetInfoState(this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text", "prepareXML"), this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text2", "prepareXML"), true, 2);
-            System.Windows.Forms.Application.DoEvents();
-            this.CompilingXML();
+            // The worker's thread hands the work to the page's own thread, where the settings-file
+            // models send too.
+            this.Invoke(new MethodInvoker(delegate
+            {
+                this.progresControl.SetInfoState(this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text", "prepareXML"), this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text2", "prepareXML"), true, 2);
+                System.Windows.Forms.Application.DoEvents();
+                this.CompilingXML();
+            }));
         }
 
         private void CompilingXML()

@@ -34,11 +34,11 @@ namespace ReaderPlus.Konfiguracja {
 		/// Must be called before the list methods: they append under the root element created here.
 		/// </summary>
 		public void CreateMeter(ClassManagerFietchera.MeterDevice meter){
-			XmlElement error = xml.CreateElement("meter");
+			// The element is made in the namespace that its xmlns attribute declares, so the two
+			// agree when the file is saved; its children stay unqualified.
+			XmlElement error = xml.CreateElement("meter", "http://www.meter-vendor.example/Fetcher.xsd");
 			error.SetAttribute("model", meter.MeterName);
 			error.SetAttribute("SN", meter.serialNumber);
-			// Set as a plain attribute so the meter element carries the namespace declaration
-			// while its children stay unqualified.
 			error.SetAttribute("xmlns", "http://www.meter-vendor.example/Fetcher.xsd");
 			mainNode=xml.AppendChild(error);
 		}

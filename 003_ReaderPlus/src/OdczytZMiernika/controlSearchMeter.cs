@@ -108,6 +108,7 @@ namespace ReaderPlus.OdczytZMiernika
             buttonStartSearch.Enabled = false;
             SetState("labelSearching", true, 2, null);
             checkMeterButton.CheckButtons.Clear();
+            while (foundListPanel.Controls.Count > 0) foundListPanel.Controls[0].Dispose();
             foundListPanel.Controls.Clear();
             meterIconList.Images.Clear();
             MeterModel model = ((ClassManagerFietchera.ModelMiernika)comboBoxMeterModel.SelectedItem).id;

@@ -578,6 +578,8 @@ namespace ReaderPlus.OdczytZMiernika
 
         private void ParseFilePAT(string plik)
         {
+            // The search page the constructor showed is released with the pages under it.
+            foreach (baseControlReadFromMeter page in controlStos) page.Dispose();
             controlStos.Clear();
             ClassManagerFietchera.readConfigClass cRead = new ClassManagerFietchera.readConfigClass();
             // The file path is passed as the port name of a device with type code 34. A single

@@ -105,9 +105,10 @@ namespace ReaderPlus.SendStructure {
 			this.buttonStartSearch.Enabled = false;
 			this.groupSearching.SetInfoState(_lang.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text", "labelSearching"), _lang.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text2", "labelSearching"), true, 2);
 			this.groupSearching.Visible = true;
-			// Old buttons, panel entries and icons are cleared before a new scan, so results from
-			// earlier searches never mix with the new ones.
+			// Old buttons, panel entries and icons are cleared (the buttons released) before a new
+			// scan, so results from earlier searches never mix with the new ones.
 			this.checkMeterButton.CheckButtons.Clear();
+			while (this.foundListPanel.Controls.Count > 0) this.foundListPanel.Controls[0].Dispose();
 			this.foundListPanel.Controls.Clear();
 			this.meterIconList.Images.Clear();
 			Telbetor.MeterModel meterModel = Telbetor.MeterModel.AUTO;
@@ -466,6 +467,7 @@ namespace ReaderPlus.SendStructure {
 			this.foundListPanel.Name = "foundListPanel";
 			this.foundListPanel.Size = new Size(651, 295);
 			this.foundListPanel.TabIndex = 0;
+			this.foundListPanel.Paint += new PaintEventHandler(this.foundListPanel_Paint);
 			// 
 			// timer1
 			// 

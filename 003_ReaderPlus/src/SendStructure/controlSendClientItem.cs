@@ -107,7 +107,9 @@ namespace ReaderPlus.SendStructure
             canCutTestPointCount = false;
 
             progresControl.SetInfoState(_lang.ReadStringFromValue("controlSendClientItem", "prepareXML", "Text", "prepareXML"), _lang.ReadStringFromValue("controlSendClientItem", "prepareXML", "Text2", "prepareXML"), true, 2);
-            Application.DoEvents();
+            // This runs on the worker's thread, so the window's own work (its messages and
+            // questions) is handed to the window's thread.
+            Invoke(new MethodInvoker(Application.DoEvents));
             CompilingXML();
         }
 
@@ -136,7 +138,7 @@ namespace ReaderPlus.SendStructure
             creator = null;
             GC.Collect();
 
-            Application.DoEvents();
+            Invoke(new MethodInvoker(Application.DoEvents));
             System.Threading.Thread.Sleep(500);
 
             // A No in any trim dialog ends the run as Cancel, and the XML is never sent.
@@ -164,7 +166,7 @@ namespace ReaderPlus.SendStructure
                 // is dropped silently.
                 if (canCutStructure) return;
 
-                if (KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutStructure", "dialogConfirmCutStructure"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                if ((DialogResult)Invoke(new Func<DialogResult>(() => KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutStructure", "dialogConfirmCutStructure"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))) == DialogResult.No)
                 {
                     brekWithError = true;
                 }
@@ -180,11 +182,11 @@ namespace ReaderPlus.SendStructure
                 // exactly 999, so the dialog can appear at most once per list.
                 if (dzieci.Count > 999)
                 {
-                    // Once trimming has been confirmed anywhere, a later list above 999 returns
-                    // without cutting and without writing any of its elements.
-                    if (canCutSubObjectCount) return;
-
-                    if (KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutSubObject", "dialogConfirmCutSubObject"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                    // Once trimming has been confirmed anywhere, a later list above 999 is cut
+                    // without asking again.
+                    if (canCutSubObjectCount)
+                        dzieci.RemoveRange(999, dzieci.Count - 999);
+                    else if ((DialogResult)Invoke(new Func<DialogResult>(() => KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutSubObject", "dialogConfirmCutSubObject"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))) == DialogResult.No)
                     {
                         brekWithError = true;
                         return;
@@ -211,10 +213,11 @@ namespace ReaderPlus.SendStructure
                 List<string> pomiary = ((frmSender)this.Parent.FindForm()).getElementTestPoint(dzieci[i].Key);
                 if (pomiary.Count>999)
                 {
-                    // As with sub-objects, a second list of test points above 999 returns without
-                    // any cut once the first has been confirmed, leaving the current section open.
-                    if (canCutTestPointCount) return;
-                    if (KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutTestPointList", "dialogConfirmCutTestPointList"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                    // As with sub-objects, a later list of test points above 999 is cut without
+                    // asking once the first cut has been confirmed.
+                    if (canCutTestPointCount)
+                        pomiary.RemoveRange(999, pomiary.Count - 999);
+                    else if ((DialogResult)Invoke(new Func<DialogResult>(() => KryptonMessageBox.Show(_lang.ReadString("controlSendClientItem", "dialogConfirmCutTestPointList", "dialogConfirmCutTestPointList"), titleText, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))) == DialogResult.No)
                     {
                         brekWithError = true;
                         return;
@@ -246,7 +249,7 @@ namespace ReaderPlus.SendStructure
         {
             progresControl.SetInfoState(_lang.ReadStringFromValue("controlSendClientItem", "sendXML", "Text", "sendXML"), _lang.ReadStringFromValue("controlSendClientItem", "sendXML", "Text2", "sendXML"), true, 2);
             progresControl.SetProgresState(0, 100, 0);
-            Application.DoEvents();
+            Invoke(new MethodInvoker(Application.DoEvents));
             SendingXML(path);
         }
 

@@ -36,7 +36,8 @@ namespace ReaderPlus.SendStructure
         /// </summary>
         public void CreateMeter(MeterDevice meter)
         {
-            XmlElement meterElement = xml.CreateElement("meter");
+            // Made in the namespace that its xmlns attribute declares, so the two agree when saved.
+            XmlElement meterElement = xml.CreateElement("meter", "http://www.telbetor.pl/TelbetorFetcher.xsd");
 
             meterElement.SetAttribute("model", meter.MeterName);
             meterElement.SetAttribute("SN", meter.serialNumber);
