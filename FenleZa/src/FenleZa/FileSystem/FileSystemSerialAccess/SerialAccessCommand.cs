@@ -235,7 +235,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
 
                             // All 132 data bytes are always dequeued to keep frame alignment, but
                             // only the first dataLen are kept.
-                            for (int i = 0; i < 132; i++)
+                            for (int i = 0; i < ChunkSize; i++)
                             {
                                 if (i < dataLen)
                                 {
@@ -352,7 +352,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
                     {
                         // The last chunk holds the remainder, e.g. 300 bytes go as 132, 132 and
                         // 36.
-                        byte[] currentChunk = new byte[(lenght > 132) ? 132 : lenght];
+                        byte[] currentChunk = new byte[(lenght > ChunkSize) ? ChunkSize : lenght];
                         for (int i = 0; i < currentChunk.Length; i++)
                         {
                             currentChunk[i] = data[index++];
@@ -456,7 +456,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
 
                 // A length of zero means an error or the end of the directory, and null is
                 // returned.
-                lenght = (byte)ret[1]; //read lenght
+                lenght = ret[1]; //read lenght
 
                 if (lenght > 0) //- error or end of directory
                 {
@@ -610,8 +610,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
             {
                 // Page count is read from offset 1 and page size from offset 5, as little-endian
                 // uint32.
-                var info = new DiscInfo {m_PagesCount = BitConverter.ToUInt32(ret, 1), m_PageSize = BitConverter.ToUInt32(ret, 5)};
-                return info;
+                return new DiscInfo {m_PagesCount = BitConverter.ToUInt32(ret, 1), m_PageSize = BitConverter.ToUInt32(ret, 5)};
             }
 
             return null;
@@ -635,7 +634,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
             // left out of the copy.
             if (ret != null && ret.Length == 135 && ret[0] == 6)
             {
-                byte[] retData = new byte[132];
+                byte[] retData = new byte[ChunkSize];
                 Array.Copy(ret, 1, retData, 0, retData.Length);
                 return retData;
             }
@@ -654,7 +653,7 @@ namespace FenleZa.FileSystem.FileSystemSerialAccess
             bw.Write((ushort)page);
             bw.Write((byte)chunk);
             // Exactly 132 bytes are sent; data must hold at least that many, or Write throws.
-            bw.Write(data, 0, 132);
+            bw.Write(data, 0, ChunkSize);
             byte[] dat = s.ToArray();
             dat[0] = (byte)(dat.Length - 1); //Size
             byte[] ret = this.m_Query(this.m_SerialPort, Crc.Add(dat), new[] { 1 }, false);

@@ -64,9 +64,9 @@ namespace FenleZa.FileSystem.SDS
 		public bool Delete(string path, Progress.ProgressCallback progressUpdater)
 		{
 			SDS.setProgressCallback(progressUpdater);
-			bool f = Delete(path);
+			bool success = Delete(path);
 			SDS.setProgressCallback(null);
-			return f;
+			return success;
 		}
 
 		public bool Exists(string path)
@@ -233,9 +233,9 @@ namespace FenleZa.FileSystem.SDS
 		public bool WriteBytes(string path, byte[] data, uint seek, Progress.ProgressCallback progressUpdater)
 		{
 			SDS.setProgressCallback(progressUpdater);
-			bool s = WriteBytes(path, data, seek);
+			bool success = WriteBytes(path, data, seek);
 			SDS.setProgressCallback(null);
-			return s;
+			return success;
 		}
 
 		public bool WriteBytes(string path, byte[] data, uint seek)
@@ -338,8 +338,7 @@ namespace FenleZa.FileSystem.SDS
 				// The slice removes the name plus one separator character. For example,
 				// "a/b/c.txt" becomes "a/b". A single-segment path gives an empty string, which
 				// makes getEntry list the current directory.
-				string fullPath = path.Remove(path.Length - (fileName.Length + 1));
-				return fullPath;
+				return path.Remove(path.Length - (fileName.Length + 1));
 			}
 			return string.Empty;
 		}

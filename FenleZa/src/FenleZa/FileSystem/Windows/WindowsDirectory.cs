@@ -58,12 +58,12 @@ namespace FenleZa.FileSystem.Windows
 		/// </summary>
 		public bool DeleteDirectory(string path, bool recursive, Progress.ProgressCallback progressUpdater)
 		{
-			bool f = DeleteDirectory(path, recursive);
+			bool success = DeleteDirectory(path, recursive);
 			if(progressUpdater != null)
 			{
 				progressUpdater(100);
 			}
-			return f;
+			return success;
 		}
 		
 		public bool Exists(string path)

@@ -137,8 +137,8 @@ namespace FenleZa.FileSystem.Windows
 				fs.Seek(Seek, SeekOrigin.Begin);
 				// The returned array is clamped to the bytes left after the seek. A seek past the
 				// end yields an empty array.
-				uint lehet = (uint)Math.Max(0, fs.Length - fs.Position);
-				data = new byte[lehet < BytesToRead ? lehet : BytesToRead];
+				uint bytesLeft = (uint)Math.Max(0, fs.Length - fs.Position);
+				data = new byte[bytesLeft < BytesToRead ? bytesLeft : BytesToRead];
 				fs.Read(data, 0, data.Length);
 			}
 			catch(Exception)

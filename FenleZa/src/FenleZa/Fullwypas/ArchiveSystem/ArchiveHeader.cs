@@ -29,8 +29,8 @@ namespace FenleZa.Fullwypas.ArchiveSystem
             {
                 // Layout: 4 ASCII type characters, big-endian version at 4, big-endian revision at
                 // 6, and 8 ASCII description bytes at 8.
-                string zp = new string(Encoding.ASCII.GetChars(data, 0, 4));
-                this.m_ArchiveType = (ArchiveType)Enum.Parse(typeof(ArchiveType), zp);
+                string typeName = new string(Encoding.ASCII.GetChars(data, 0, 4));
+                this.m_ArchiveType = (ArchiveType)Enum.Parse(typeof(ArchiveType), typeName);
                 // The big-endian values are read without changing the caller's array.
                 this.m_ArchiveVersion = (ushort)((data[4] << 8) | data[5]);
                 this.m_ArchiveRevision = (ushort)((data[6] << 8) | data[7]);
@@ -67,7 +67,7 @@ namespace FenleZa.Fullwypas.ArchiveSystem
             byte[] data = new byte[16];
 
             // For types from NOT_SET up, sixteen zero bytes are returned.
-            if ((int)this.m_ArchiveType < (int)ArchiveType.NOT_SET)
+            if (this.m_ArchiveType < ArchiveType.NOT_SET)
             {
                 // The type name must have at least 4 characters; only the first 4 are written.
                 Encoding.ASCII.GetBytes(this.m_ArchiveType.ToString(), 0, 4, data, 0);

@@ -102,16 +102,16 @@ namespace FenleZa.Fullwypas.CharacterConversion
 
                 // Two bytes are needed to hold 9 bits. The 7 unused high bits of the second byte
                 // stay zero.
-                byte[] buff2 = new byte[2];
+                byte[] codeBytes = new byte[2];
                 // Packs the 9 bits back least significant first. The first bit of the group
                 // becomes value bit 0, and the ninth becomes value bit 8, which is worth 256.
                 // Example: bytes {0x03, 0x01} give code 0 = 3 + 256 = 259.
-                new BitArray(bits).CopyTo(buff2, 0);
+                new BitArray(bits).CopyTo(codeBytes, 0);
 
                 // BitConverter reads the two bytes in the machine's byte order. On little-endian
-                // hardware the value is buff2[0] + buff2[1] * 256, in the range 0 to 511. GetName
+                // hardware the value is codeBytes[0] + codeBytes[1] * 256, in the range 0 to 511. GetName
                 // returns null when no member has that value.
-                string sChar = Enum.GetName(m_EnumType, BitConverter.ToUInt16(buff2, 0));
+                string sChar = Enum.GetName(m_EnumType, BitConverter.ToUInt16(codeBytes, 0));
 
                 // A value with no enum member falls to the else branch and is shown as a space
                 // rather than being dropped, so the output keeps its positions.

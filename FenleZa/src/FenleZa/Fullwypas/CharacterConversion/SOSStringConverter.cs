@@ -29,8 +29,7 @@ namespace FenleZa.Fullwypas.CharacterConversion
             Encoder9bit myEncoder = new Encoder9bit(m_EnumType);
             // The text is passed with a target byte length, so the result is sized by length
             // rather than by the text.
-            byte[] bytes = myEncoder.GetBytes(text.ToCharArray(), length);
-            return bytes;
+            return myEncoder.GetBytes(text.ToCharArray(), length);
         }
 
 
