@@ -60,12 +60,11 @@ namespace ReaderPlus
             try
             {
                 XmlDocument zasob = null;
-                string name = xmlName;
                 Stream stream = null;
 
                 // Unlike LoadImage, the name is used as given, so it must already carry the full
                 // namespace prefix.
-                stream = currasm.GetManifestResourceStream(name);
+                stream = currasm.GetManifestResourceStream(xmlName);
                 if (stream != null)
                 {
                     zasob = new XmlDocument();

@@ -378,17 +378,15 @@ namespace ReaderPlus.DostawcaDanych
                                         XmlNode sub = element.ChildNodes[t];
                                         if (sub.Name == "text")
                                         {
-                                            string txt = sub.InnerText;
-                                            temp.Text = txt;
+                                            temp.Text = sub.InnerText;
                                         }
                                         else if (sub.Name == "name")
                                         {
-                                            string v = sub.InnerText;
-                                            int o = 0;
+                                            int nr = 0;
                                             // A non-numeric name leaves nr at 0.
-                                            if (Int32.TryParse(v, out o))
+                                            if (Int32.TryParse(sub.InnerText, out nr))
                                             {
-                                                temp.nr = o;
+                                                temp.nr = nr;
                                             }
                                         }
                                     }

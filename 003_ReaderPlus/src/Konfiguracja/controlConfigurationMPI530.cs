@@ -34,17 +34,17 @@ namespace ReaderPlus.Konfiguracja
             if (LicenseManager.UsageMode == LicenseUsageMode.Designtime)
                 return;
 
-            af = managerKryptona;
+            kryptonManager = managerKryptona;
             _meter = meter;
             _result = result;
-            this.BackColor = af.GlobalPalette.GetBackColor1(PaletteBackStyle.GridBackgroundList, PaletteState.Normal);
-            tableLayoutPanel1.BackColor = tableLayoutPanel2.BackColor = tableLayoutPanel3.BackColor = af.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlClient, PaletteState.Normal);
-            ae = managerFietchera;
-            ad = lang;
-            ad.WczytajAutoDlaKontenera(this.Controls, false, "controlConfigurationMPI530");
+            this.BackColor = kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.GridBackgroundList, PaletteState.Normal);
+            tableLayoutPanel1.BackColor = tableLayoutPanel2.BackColor = tableLayoutPanel3.BackColor = kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlClient, PaletteState.Normal);
+            telbetorFetcher = managerFietchera;
+            this.lang = lang;
+            lang.WczytajAutoDlaKontenera(this.Controls, false, "controlConfigurationMPI530");
             // The title template's %1% and %2% placeholders are filled with the meter serial
             // number and COM port name.
-            _titleLabel = ad.ReadString("controlConfigurationMPI530", "labelTitle", "labelTitle").Replace("%1%", _meter.serialNumber).Replace("%2%", _meter.comPort.PortName);
+            _titleLabel = lang.ReadString("controlConfigurationMPI530", "labelTitle", "labelTitle").Replace("%1%", _meter.serialNumber).Replace("%2%", _meter.comPort.PortName);
             PrepareData();
         }
 
@@ -76,7 +76,7 @@ namespace ReaderPlus.Konfiguracja
                         DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
                         col.Name = "Text";
                         col.DataPropertyName = "Text";
-                        col.HeaderText = ad.ReadString("controlConfigurationMPI530", "columnText", "columnText");
+                        col.HeaderText = lang.ReadString("controlConfigurationMPI530", "columnText", "columnText");
                         dataGridViewObiects.Columns.Add(col);
 
                         dataGridViewObiects.DataSource = (List<xmlTelbetorFietcherMPI530ConfigurationParser.NameList>)data.Value;
@@ -90,7 +90,7 @@ namespace ReaderPlus.Konfiguracja
                         DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
                         col.Name = "Text";
                         col.DataPropertyName = "Text";
-                        col.HeaderText = ad.ReadString("controlConfigurationMPI530", "columnText", "columnText");
+                        col.HeaderText = lang.ReadString("controlConfigurationMPI530", "columnText", "columnText");
                         dataGridViewPointName.Columns.Add(col);
 
                         dataGridViewPointName.DataSource = (List<xmlTelbetorFietcherMPI530ConfigurationParser.NameList>)data.Value;
@@ -120,7 +120,7 @@ namespace ReaderPlus.Konfiguracja
             // host makes the click do nothing.
             if (FindForm() is frmKonfiguracja)
             {
-                var tmpControl = new controlSendMeterConfiguration(af, ad, ae, _meter, result);
+                var tmpControl = new controlSendMeterConfiguration(kryptonManager, lang, telbetorFetcher, _meter, result);
                 ((frmKonfiguracja)Parent.FindForm()).AddControl(tmpControl);
                 tmpControl.Start();
             }
@@ -242,7 +242,7 @@ namespace ReaderPlus.Konfiguracja
         private void buttonSave_Click(object sender, EventArgs e)
         {
             var saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = ad.ReadString("controlConfigurationMPI530", "fileTxtFilter", "fileTxtFilter");
+            saveFileDialog.Filter = lang.ReadString("controlConfigurationMPI530", "fileTxtFilter", "fileTxtFilter");
             // The default file name is the page caption, which is localized text.
             saveFileDialog.FileName = kryptonNavigator1.SelectedPage.Text;
 
@@ -275,7 +275,7 @@ namespace ReaderPlus.Konfiguracja
         private void buttonLoad_Click(object sender, EventArgs e)
         {
             var openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = ad.ReadString("controlConfigurationMPI530", "fileTxtFilter", "fileTxtFilter");
+            openFileDialog.Filter = lang.ReadString("controlConfigurationMPI530", "fileTxtFilter", "fileTxtFilter");
             openFileDialog.FileName = kryptonNavigator1.SelectedPage.Text;
 
             if (openFileDialog.ShowDialog(FindForm()) == DialogResult.OK)

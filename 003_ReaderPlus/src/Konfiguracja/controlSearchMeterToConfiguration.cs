@@ -76,28 +76,28 @@ namespace ReaderPlus.Konfiguracja
 			// exist.
 			if (LicenseManager.UsageMode != LicenseUsageMode.Designtime)
 			{
-				af = managerKryptona;
-				BackColor = af.GlobalPalette.GetBackColor1((PaletteBackStyle)74, (PaletteState)2);
-                tableLayoutPanel1.BackColor = af.GlobalPalette.GetBackColor1((PaletteBackStyle)19, (PaletteState)2);
+				kryptonManager = managerKryptona;
+				BackColor = kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.FormClient, PaletteState.Normal);
+                tableLayoutPanel1.BackColor = kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlClient, PaletteState.Normal);
                 groupSearching.BackColor = tableLayoutPanel1.BackColor;
-                foundListPanel.BackColor = af.GlobalPalette.GetBackColor1((PaletteBackStyle)19, (PaletteState)2);
-				ae = managerFietchera;
-				ad = lang;
-				ad.WczytajAutoDlaKontenera(Controls, false, "controlSearchMeter");
-				base._titleLabel = ad.ReadString("controlSearchMeter", "labelTitle", "labelTitle");
-				autoText = ad.ReadString("controlSearchMeter", "comPortAuto", "comPortAuto");
-				autoTextInfo = ad.ReadString("controlSearchMeter", "comPortAutoInfo", "comPortAutoInfo");
+                foundListPanel.BackColor = kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlClient, PaletteState.Normal);
+				telbetorFetcher = managerFietchera;
+				this.lang = lang;
+				lang.WczytajAutoDlaKontenera(Controls, false, "controlSearchMeter");
+				base._titleLabel = lang.ReadString("controlSearchMeter", "labelTitle", "labelTitle");
+				autoText = lang.ReadString("controlSearchMeter", "comPortAuto", "comPortAuto");
+				autoTextInfo = lang.ReadString("controlSearchMeter", "comPortAutoInfo", "comPortAutoInfo");
 				// Builds the port list before the timer starts, so the drop button has a Tag and
 				// can open at once.
 				DetectCOMPortCount();
 				timer1.Start();
 				List<ClassManagerFietchera.ModelMiernika> list = new List<ClassManagerFietchera.ModelMiernika>();
-				foreach (KeyValuePair<MeterModel, string> mierniki2 in mierniki)
+				foreach (KeyValuePair<MeterModel, string> miernik in mierniki)
 				{
 					ClassManagerFietchera.ModelMiernika item = new ClassManagerFietchera.ModelMiernika
 					{
-						id = mierniki2.Key,
-						nazwa = mierniki2.Value
+						id = miernik.Key,
+						nazwa = miernik.Value
 					};
 					list.Add(item);
 				}
@@ -111,17 +111,16 @@ namespace ReaderPlus.Konfiguracja
 
 		protected override void DestroyHandle()
 		{
-			_ = ae;
 			base.DestroyHandle();
 		}
 
 		private void DetectMeterList()
 		{
-			List<ClassManagerFietchera.ModelMiernika> list = ae.SubportedMeters();
+			List<ClassManagerFietchera.ModelMiernika> list = telbetorFetcher.SubportedMeters();
 			list.Sort();
 			ClassManagerFietchera.ModelMiernika item = new ClassManagerFietchera.ModelMiernika
 			{
-				id = (MeterModel)0,
+				id = MeterModel.AUTO,
 				nazwa = "Auto"
 			};
 			list.Insert(0, item);
@@ -134,16 +133,16 @@ namespace ReaderPlus.Konfiguracja
 			// "%1%" is replaced before "%10%", "%11%" and "%12%", so those three markers are
 			// already rewritten as the "port" text followed by a digit. This order decides what
 			// those markers show.
-			return info.Replace("%1%", ad.ReadString("meterInformation", "port", "port")).Replace("%2%", ad.ReadString("meterInformation", "serialNumber", "serialNumber")).Replace("%3%", ad.ReadString("meterInformation", "cellsCount", "cellsCount"))
-				.Replace("%4%", ad.ReadString("meterInformation", "bankCount", "bankCount"))
-				.Replace("%5%", ad.ReadString("meterInformation", "treeMemoryType", "treeMemoryType"))
-				.Replace("%6%", ad.ReadString("meterInformation", "noSubborted", "noSubborted"))
-				.Replace("%7%", ad.ReadString("meterInformation", "softVersion", "softVersion"))
-				.Replace("%8%", ad.ReadString("meterInformation", "softNotSubport", "softNotSubport"))
-				.Replace("%9%", ad.ReadString("meterInformation", "containsLogger", "containsLogger"))
-				.Replace("%10%", ad.ReadString("meterInformation", "connectionOn", "connectionOn"))
-				.Replace("%11%", ad.ReadString("meterInformation", "connectionOff", "connectionOff"))
-				.Replace("%12%", ad.ReadString("meterInformation", "containsSnapShot", "containsSnapShot"));
+			return info.Replace("%1%", lang.ReadString("meterInformation", "port", "port")).Replace("%2%", lang.ReadString("meterInformation", "serialNumber", "serialNumber")).Replace("%3%", lang.ReadString("meterInformation", "cellsCount", "cellsCount"))
+				.Replace("%4%", lang.ReadString("meterInformation", "bankCount", "bankCount"))
+				.Replace("%5%", lang.ReadString("meterInformation", "treeMemoryType", "treeMemoryType"))
+				.Replace("%6%", lang.ReadString("meterInformation", "noSubborted", "noSubborted"))
+				.Replace("%7%", lang.ReadString("meterInformation", "softVersion", "softVersion"))
+				.Replace("%8%", lang.ReadString("meterInformation", "softNotSubport", "softNotSubport"))
+				.Replace("%9%", lang.ReadString("meterInformation", "containsLogger", "containsLogger"))
+				.Replace("%10%", lang.ReadString("meterInformation", "connectionOn", "connectionOn"))
+				.Replace("%11%", lang.ReadString("meterInformation", "connectionOff", "connectionOff"))
+				.Replace("%12%", lang.ReadString("meterInformation", "containsSnapShot", "containsSnapShot"));
 		}
 
 		/// <summary>
@@ -152,18 +151,18 @@ namespace ReaderPlus.Konfiguracja
 		/// </summary>
 		private void DetectCOMPortCount()
 		{
-			int num = ae.COMPortCount();
-			if (num != currentComPortCount)
+			int portCount = telbetorFetcher.COMPortCount();
+			if (portCount != currentComPortCount)
 			{
-				List<ClassManagerFietchera.ComPort> comPortToSearch = ae.GetCOMPortToSearch();
-				labelCOMCount.Text = ad.ReadString("controlSearchMeter", "labelCOMCount", "labelCOMCount").Replace("%1%", comPortToSearch.Count.ToString());
+				List<ClassManagerFietchera.ComPort> comPortToSearch = telbetorFetcher.GetCOMPortToSearch();
+				labelCOMCount.Text = lang.ReadString("controlSearchMeter", "labelCOMCount", "labelCOMCount").Replace("%1%", comPortToSearch.Count.ToString());
 				// A leading "Auto" entry is added after the count label is set, so the label shows
 				// only real ports.
 				comPortToSearch.Insert(0, new ClassManagerFietchera.ComPort("Auto", autoTextInfo));
 				buttonComPortList.Tag = comPortToSearch;
 				// If the chosen port has disappeared, the selection falls back to Auto. The search
 				// later sends the button text as the port name.
-				if (buttonComPortList.Text != autoText && !ae.COMPortExists(comPortToSearch, buttonComPortList.Text))
+				if (buttonComPortList.Text != autoText && !telbetorFetcher.COMPortExists(comPortToSearch, buttonComPortList.Text))
 				{
 					buttonComPortList.Text = autoText;
 					buttonComPortList.Values.ExtraText = autoTextInfo;
@@ -175,7 +174,7 @@ namespace ReaderPlus.Konfiguracja
 					menuComPortList.Close();
 					buttonComPortList.PerformDropDown();
 				}
-				currentComPortCount = num;
+				currentComPortCount = portCount;
 			}
 		}
 
@@ -203,7 +202,7 @@ namespace ReaderPlus.Konfiguracja
 		/// </summary>
 		private void kryptonDropButton1_DropDown(object sender, ContextPositionMenuArgs e)
 		{
-			((TypedCollection<KryptonContextMenuItemBase>)(object)menuComPortListItems.Items).Clear();
+			menuComPortListItems.Items.Clear();
 			if (buttonComPortList.Tag is List<ClassManagerFietchera.ComPort>)
 			{
 				List<ClassManagerFietchera.ComPort> list = (List<ClassManagerFietchera.ComPort>)buttonComPortList.Tag;
@@ -213,13 +212,13 @@ namespace ReaderPlus.Konfiguracja
 					kryptonContextMenuItem.Text = list[i].PortName;
 					kryptonContextMenuItem.ExtraText = list[i].FriendlyName;
 					kryptonContextMenuItem.Click += item_Click;
-					((KryptonContextMenuItemBase)kryptonContextMenuItem).Tag = list[i];
-					((TypedCollection<KryptonContextMenuItemBase>)(object)menuComPortListItems.Items).Add((KryptonContextMenuItemBase)(object)kryptonContextMenuItem);
+					kryptonContextMenuItem.Tag = list[i];
+					menuComPortListItems.Items.Add(kryptonContextMenuItem);
 				}
 			}
 			else
 			{
-				((CancelEventArgs)(object)e).Cancel = true;
+				e.Cancel = true;
 			}
 		}
 
@@ -238,7 +237,7 @@ namespace ReaderPlus.Konfiguracja
 			{
 				list = (List<ClassManagerFietchera.ComPort>)buttonComPortList.Tag;
 			}
-			if (((KryptonContextMenuItem)sender).Text != autoText && !ae.COMPortExists(list, ((KryptonContextMenuItem)sender).Text))
+			if (((KryptonContextMenuItem)sender).Text != autoText && !telbetorFetcher.COMPortExists(list, ((KryptonContextMenuItem)sender).Text))
 			{
 				return;
 			}
@@ -264,20 +263,20 @@ namespace ReaderPlus.Konfiguracja
 			SuspendLayout();
 			DetectCOMPortCount();
 			interfaceLock();
-			groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text", "labelSearching"), ad.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text2", "labelSearching"), true, 2);
+			groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text", "labelSearching"), lang.ReadStringFromValue("controlSearchMeter", "labelSearching", "Text2", "labelSearching"), true, 2);
 			groupSearching.Visible = true;
 			while (foundListPanel.Controls.Count > 0) foundListPanel.Controls[0].Dispose();
 			foundListPanel.Controls.Clear();
 			meterIconList.Images.Clear();
 			// Subscribed here and removed at the start of the end handler, so repeated searches do
 			// not stack handlers. The same method is also passed as FindStart's callback.
-			ae.onEndFind += _managerFietchera_onEndFind;
+			telbetorFetcher.onEndFind += _managerFietchera_onEndFind;
 			MeterModel modelNumber = ((ClassManagerFietchera.ModelMiernika)comboBoxMeterModel.SelectedItem).id;
 			ClassManagerFietchera.ComPort comPort = new ClassManagerFietchera.ComPort(buttonComPortList.Text, buttonComPortList.Values.Text);
 			ResumeLayout();
 			// If the search cannot start, the null result path runs at once to show the error and
 			// unlock the interface.
-			if (!ae.FindStart(_managerFietchera_onEndFind, modelNumber, comPort))
+			if (!telbetorFetcher.FindStart(_managerFietchera_onEndFind, modelNumber, comPort))
 			{
 				_managerFietchera_onEndFind(null, null);
 			}
@@ -285,18 +284,18 @@ namespace ReaderPlus.Konfiguracja
 
 		private void _managerFietchera_onEndFind(object sender, List<ClassManagerFietchera.MeterDevice> e)
 		{
-			ae.onEndFind -= _managerFietchera_onEndFind;
+			telbetorFetcher.onEndFind -= _managerFietchera_onEndFind;
 			if (e == null)
 			{
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
 			}
 			else if (e.Count == 0)
 			{
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearchingNoFound", "Text", "labelSearchingNoFound"), ad.ReadStringFromValue("controlSearchMeter", "labelSearchingNoFound", "Text2", "labelSearchingNoFound"), false, 0);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearchingNoFound", "Text", "labelSearchingNoFound"), lang.ReadStringFromValue("controlSearchMeter", "labelSearchingNoFound", "Text2", "labelSearchingNoFound"), false, 0);
 			}
 			else
 			{
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearchingFound", "Text", "labelSearchingFound"), ad.ReadStringFromValue("controlSearchMeter", "labelSearchingFound", "Text2", "labelSearchingFound").Replace("%1%", e.Count.ToString()), false, 1);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearchingFound", "Text", "labelSearchingFound"), lang.ReadStringFromValue("controlSearchMeter", "labelSearchingFound", "Text2", "labelSearchingFound").Replace("%1%", e.Count.ToString()), false, 1);
 				for (int i = 0; i < e.Count; i++)
 				{
 					// Only meters whose memory types include Configuration get a button. The
@@ -318,19 +317,19 @@ namespace ReaderPlus.Konfiguracja
 					// Icons are keyed by meter name. Found meters that share a name reuse the same
 					// key in the image list.
 					meterIconList.Images.Add(e[i].MeterName, image);
-					((KryptonButton)kryptonCheckButton).Values.Image = meterIconList.Images[e[i].MeterName];
-					kryptonCheckButton.StateCommon.Content.ShortText.TextH = (PaletteRelativeAlign)0;
-					kryptonCheckButton.StateCommon.Content.ShortText.TextV = (PaletteRelativeAlign)0;
+					kryptonCheckButton.Values.Image = meterIconList.Images[e[i].MeterName];
+					kryptonCheckButton.StateCommon.Content.ShortText.TextH = PaletteRelativeAlign.Near;
+					kryptonCheckButton.StateCommon.Content.ShortText.TextV = PaletteRelativeAlign.Near;
 					kryptonCheckButton.StateCommon.Content.ShortText.Font = new Font((kryptonCheckButton.StateCommon.Content.GetContentShortTextFont(PaletteState.Normal)), FontStyle.Bold);
-					kryptonCheckButton.StateCommon.Content.LongText.TextH = (PaletteRelativeAlign)2;
-					kryptonCheckButton.StateCommon.Content.LongText.TextV = (PaletteRelativeAlign)0;
-					kryptonCheckButton.StateCommon.Content.LongText.MultiLine = (InheritBool)1;
-					kryptonCheckButton.StateCommon.Content.LongText.MultiLineH = (PaletteRelativeAlign)0;
-					kryptonCheckButton.StateCommon.Content.Image.ImageH = (PaletteRelativeAlign)0;
-					kryptonCheckButton.StateCommon.Content.Image.ImageV = (PaletteRelativeAlign)0;
-					kryptonCheckButton.ButtonStyle = (ButtonStyle)0;
-					foundListPanel.Controls.Add((Control)(object)kryptonCheckButton);
-					((Control)(object)kryptonCheckButton).Click += button_Click;
+					kryptonCheckButton.StateCommon.Content.LongText.TextH = PaletteRelativeAlign.Far;
+					kryptonCheckButton.StateCommon.Content.LongText.TextV = PaletteRelativeAlign.Near;
+					kryptonCheckButton.StateCommon.Content.LongText.MultiLine = InheritBool.True;
+					kryptonCheckButton.StateCommon.Content.LongText.MultiLineH = PaletteRelativeAlign.Near;
+					kryptonCheckButton.StateCommon.Content.Image.ImageH = PaletteRelativeAlign.Near;
+					kryptonCheckButton.StateCommon.Content.Image.ImageV = PaletteRelativeAlign.Near;
+					kryptonCheckButton.ButtonStyle = ButtonStyle.Standalone;
+					foundListPanel.Controls.Add(kryptonCheckButton);
+					kryptonCheckButton.Click += button_Click;
 				}
 			}
 			interfaceUnlock();
@@ -358,9 +357,9 @@ namespace ReaderPlus.Konfiguracja
 				{
 					interfaceLock();
 					SuspendLayout();
-					groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "testingConnectio", "Text", "testingConnectio"), ad.ReadStringFromValue("controlSearchMeter", "testingConnectio", "Text2", "testingConnectio").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), true, 2);
+					groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "testingConnectio", "Text", "testingConnectio"), lang.ReadStringFromValue("controlSearchMeter", "testingConnectio", "Text2", "testingConnectio").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), true, 2);
 					ResumeLayout();
-					ae.TestMeterConnection(meter, EndTestConnection);
+					telbetorFetcher.TestMeterConnection(meter, EndTestConnection);
 					return;
 				}
 			}
@@ -381,7 +380,7 @@ namespace ReaderPlus.Konfiguracja
 		{
 			if (result == null)
 			{
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
 			}
 			else
 			{
@@ -389,8 +388,8 @@ namespace ReaderPlus.Konfiguracja
 				meterDevice.softVersion = result.softVersion;
 				if (result.errorID == ErrorID.ErrorMeterSoftOld)
 				{
-					groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text", "testingConnectioOK_Worning"), ad.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text2", "testingConnectioOK_Worning").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 2);
-					groupSearching.SetErrorInfo(ad.ReadString("controlSearchMeter", "meterSoftIsOld", "meterSoftIsOld"));
+					groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text", "testingConnectioOK_Worning"), lang.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text2", "testingConnectioOK_Worning").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 2);
+					groupSearching.SetErrorInfo(lang.ReadString("controlSearchMeter", "meterSoftIsOld", "meterSoftIsOld"));
 					meterDevice.connectionTest = ClassManagerFietchera.EnableState.NoOK;
 				}
 				else if (result.connectionIsOK)
@@ -401,13 +400,13 @@ namespace ReaderPlus.Konfiguracja
 						RunReadConfiguration(meterDevice);
 						return;
 					}
-					groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text", "testingConnectioOK_Worning"), ad.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text2", "testingConnectioOK_Worning").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 2);
-					groupSearching.SetErrorInfo(ad.ReadString("controlSearchMeter", "meterSoftIsOld", "meterSoftIsOld"));
+					groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text", "testingConnectioOK_Worning"), lang.ReadStringFromValue("controlSearchMeter", "testingConnectioOK_Worning", "Text2", "testingConnectioOK_Worning").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 2);
+					groupSearching.SetErrorInfo(lang.ReadString("controlSearchMeter", "meterSoftIsOld", "meterSoftIsOld"));
 					meterDevice.connectionTest = ClassManagerFietchera.EnableState.NoOK;
 				}
 				else
 				{
-					groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "testingConnectioBad", "Text", "testingConnectioBad"), ad.ReadStringFromValue("controlSearchMeter", "testingConnectioBad", "Text2", "testingConnectioBad").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 0);
+					groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "testingConnectioBad", "Text", "testingConnectioBad"), lang.ReadStringFromValue("controlSearchMeter", "testingConnectioBad", "Text2", "testingConnectioBad").Replace("%1%", meterDevice.MeterName).Replace("%2%", meterDevice.comPort.PortName), false, 0);
 					meterDevice.connectionTest = ClassManagerFietchera.EnableState.NoOK;
 				}
 			}
@@ -425,11 +424,11 @@ namespace ReaderPlus.Konfiguracja
 				interfaceLock();
 				if (meter.comPort != null)
 				{
-					groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "analising", "Text", "analising"), ad.ReadStringFromValue("controlSearchMeter", "analising", "Text2", "analising").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), true, 2);
+					groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "analising", "Text", "analising"), lang.ReadStringFromValue("controlSearchMeter", "analising", "Text2", "analising").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), true, 2);
 					// Pairs with the SuspendLayout in RunTestConnection, whose ResumeLayout has
 					// already run. The success path can reach here with no layout suspended.
 					ResumeLayout();
-					if (ae.AnalisingMeterConfiguration(meter, EndAnalisingMeter))
+					if (telbetorFetcher.AnalisingMeterConfiguration(meter, EndAnalisingMeter))
 					{
 						return;
 					}
@@ -447,12 +446,12 @@ namespace ReaderPlus.Konfiguracja
 			// A result holding an "Error" key counts as a failure, just like a null result.
 			if (result == null || result.ContainsKey("Error"))
 			{
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), ad.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text", "labelSearchingError"), lang.ReadStringFromValue("controlSearchMeter", "labelSearchingError", "Text2", "labelSearchingError"), false, -1);
 			}
 			else
 			{
 				ClassManagerFietchera.MeterDevice meter = curentMeter;
-				groupSearching.SetInfoState(ad.ReadStringFromValue("controlSearchMeter", "analisingMeterOK", "Text", "analisingMeterOK"), ad.ReadStringFromValue("controlSearchMeter", "analisingMeterOK", "Text2", "analisingMeterOK").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), false, 1);
+				groupSearching.SetInfoState(lang.ReadStringFromValue("controlSearchMeter", "analisingMeterOK", "Text", "analisingMeterOK"), lang.ReadStringFromValue("controlSearchMeter", "analisingMeterOK", "Text2", "analisingMeterOK").Replace("%1%", meter.MeterName).Replace("%2%", meter.comPort.PortName), false, 1);
 				// Repaints the success message, then blocks the UI thread for one second so the
 				// message can be seen before the editor replaces the panel. On success the
 				// interface stays locked.
@@ -476,15 +475,15 @@ namespace ReaderPlus.Konfiguracja
 			{
 				case MeterModel.MPI_530:
 				{
-					controlConfigurationMPI530 control2 = new controlConfigurationMPI530(af, ad, ae, meter, result);
-					((frmKonfiguracja)Parent.FindForm()).AddControl(control2);
+					controlConfigurationMPI530 control = new controlConfigurationMPI530(kryptonManager, lang, telbetorFetcher, meter, result);
+					((frmKonfiguracja)Parent.FindForm()).AddControl(control);
 					break;
 				}
 				case MeterModel.PAT_800:
 				case MeterModel.PAT_800A:
 				case MeterModel.PAT_801:
 				{
-					controlConfigurationPAT80X control = new controlConfigurationPAT80X(af, ad, ae, meter, result);
+					controlConfigurationPAT80X control = new controlConfigurationPAT80X(kryptonManager, lang, telbetorFetcher, meter, result);
 					((frmKonfiguracja)Parent.FindForm()).AddControl(control);
 					break;
 				}
@@ -498,7 +497,7 @@ namespace ReaderPlus.Konfiguracja
 
 		private void buttonComPortList_DropDown(object sender, ContextPositionMenuArgs e)
 		{
-			((TypedCollection<KryptonContextMenuItemBase>)(object)menuComPortListItems.Items).Clear();
+			menuComPortListItems.Items.Clear();
 			if (buttonComPortList.Tag is List<ClassManagerFietchera.ComPort>)
 			{
 				List<ClassManagerFietchera.ComPort> list = (List<ClassManagerFietchera.ComPort>)buttonComPortList.Tag;
@@ -508,13 +507,13 @@ namespace ReaderPlus.Konfiguracja
 					kryptonContextMenuItem.Text = list[i].PortName;
 					kryptonContextMenuItem.ExtraText = list[i].FriendlyName;
 					kryptonContextMenuItem.Click += item_Click;
-					((KryptonContextMenuItemBase)kryptonContextMenuItem).Tag = list[i];
-					((TypedCollection<KryptonContextMenuItemBase>)(object)menuComPortListItems.Items).Add((KryptonContextMenuItemBase)(object)kryptonContextMenuItem);
+					kryptonContextMenuItem.Tag = list[i];
+					menuComPortListItems.Items.Add(kryptonContextMenuItem);
 				}
 			}
 			else
 			{
-				((CancelEventArgs)(object)e).Cancel = true;
+				e.Cancel = true;
 			}
 		}
 
@@ -584,36 +583,36 @@ namespace ReaderPlus.Konfiguracja
 			((System.ComponentModel.ISupportInitialize)kryptonGroup1).BeginInit();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup1.Panel).BeginInit();
 			kryptonGroup1.Panel.SuspendLayout();
-			((Control)kryptonGroup1).SuspendLayout();
+			kryptonGroup1.SuspendLayout();
 			tableLayoutPanel1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup2).BeginInit();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup2.Panel).BeginInit();
 			kryptonGroup2.Panel.SuspendLayout();
-			((Control)kryptonGroup2).SuspendLayout();
+			kryptonGroup2.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)comboBoxMeterModel).BeginInit();
-			((Control)this).SuspendLayout();
-			((Control)kryptonGroup1).AutoSize = true;
-			((Control)kryptonGroup1).Dock = DockStyle.Fill;
-			kryptonGroup1.GroupBorderStyle = (PaletteBorderStyle)21;
-			((Control)kryptonGroup1).Location = new Point(0, 0);
-			((Control)kryptonGroup1).Name = "kryptonGroup1";
-			((Control)(object)kryptonGroup1.Panel).Controls.Add((Control)tableLayoutPanel1);
-			((Control)kryptonGroup1).Size = new Size(665, 506);
-			((Control)kryptonGroup1).TabIndex = 0;
+			SuspendLayout();
+			kryptonGroup1.AutoSize = true;
+			kryptonGroup1.Dock = DockStyle.Fill;
+			kryptonGroup1.GroupBorderStyle = PaletteBorderStyle.ControlGroupBox;
+			kryptonGroup1.Location = new Point(0, 0);
+			kryptonGroup1.Name = "kryptonGroup1";
+			kryptonGroup1.Panel.Controls.Add(tableLayoutPanel1);
+			kryptonGroup1.Size = new Size(665, 506);
+			kryptonGroup1.TabIndex = 0;
 			tableLayoutPanel1.AutoScroll = true;
 			tableLayoutPanel1.AutoSize = true;
 			tableLayoutPanel1.ColumnCount = 3;
 			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());
 			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());
 			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-			tableLayoutPanel1.Controls.Add((Control)(object)buttonComPortList, 1, 1);
-			tableLayoutPanel1.Controls.Add((Control)(object)labelCOMCount, 0, 1);
-			tableLayoutPanel1.Controls.Add((Control)(object)labelFoundedMeter, 0, 3);
-			tableLayoutPanel1.Controls.Add((Control)(object)groupSearching, 0, 2);
-			tableLayoutPanel1.Controls.Add((Control)kryptonGroup2, 0, 4);
-			tableLayoutPanel1.Controls.Add((Control)(object)labelMeterModel, 0, 0);
-			tableLayoutPanel1.Controls.Add((Control)(object)comboBoxMeterModel, 1, 0);
-			tableLayoutPanel1.Controls.Add((Control)(object)buttonStartSearch, 2, 0);
+			tableLayoutPanel1.Controls.Add(buttonComPortList, 1, 1);
+			tableLayoutPanel1.Controls.Add(labelCOMCount, 0, 1);
+			tableLayoutPanel1.Controls.Add(labelFoundedMeter, 0, 3);
+			tableLayoutPanel1.Controls.Add(groupSearching, 0, 2);
+			tableLayoutPanel1.Controls.Add(kryptonGroup2, 0, 4);
+			tableLayoutPanel1.Controls.Add(labelMeterModel, 0, 0);
+			tableLayoutPanel1.Controls.Add(comboBoxMeterModel, 1, 0);
+			tableLayoutPanel1.Controls.Add(buttonStartSearch, 2, 0);
 			tableLayoutPanel1.Dock = DockStyle.Fill;
 			tableLayoutPanel1.Location = new Point(0, 0);
 			tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -625,119 +624,119 @@ namespace ReaderPlus.Konfiguracja
 			tableLayoutPanel1.RowStyles.Add(new RowStyle());
 			tableLayoutPanel1.Size = new Size(661, 502);
 			tableLayoutPanel1.TabIndex = 0;
-			((Control)buttonComPortList).Anchor = (AnchorStyles.Left | AnchorStyles.Right);
-			((Control)buttonComPortList).AutoSize = true;
-			((VisualControlBase)buttonComPortList).KryptonContextMenu = menuComPortList;
-			((Control)buttonComPortList).Location = new Point(113, 30);
-			((Control)buttonComPortList).Name = "buttonComPortList";
-			((Control)buttonComPortList).Size = new Size(181, 42);
+			buttonComPortList.Anchor = (AnchorStyles.Left | AnchorStyles.Right);
+			buttonComPortList.AutoSize = true;
+			buttonComPortList.KryptonContextMenu = menuComPortList;
+			buttonComPortList.Location = new Point(113, 30);
+			buttonComPortList.Name = "buttonComPortList";
+			buttonComPortList.Size = new Size(181, 42);
 			buttonComPortList.Splitter = false;
-			buttonComPortList.StateCommon.Content.LongText.TextH = (PaletteRelativeAlign)0;
-			buttonComPortList.StateCommon.Content.LongText.TextV = (PaletteRelativeAlign)2;
-			buttonComPortList.StateCommon.Content.ShortText.TextH = (PaletteRelativeAlign)0;
-			((Control)buttonComPortList).TabIndex = 15;
-			((Control)buttonComPortList).Tag = "buttonComPortList";
+			buttonComPortList.StateCommon.Content.LongText.TextH = PaletteRelativeAlign.Near;
+			buttonComPortList.StateCommon.Content.LongText.TextV = PaletteRelativeAlign.Far;
+			buttonComPortList.StateCommon.Content.ShortText.TextH = PaletteRelativeAlign.Near;
+			buttonComPortList.TabIndex = 15;
+			buttonComPortList.Tag = "buttonComPortList";
 			buttonComPortList.Values.ExtraText = "aaa";
 			buttonComPortList.Values.Text = "buttonComPortList";
 			buttonComPortList.DropDown += new EventHandler<ContextPositionMenuArgs>(buttonComPortList_DropDown);
-			((TypedCollection<KryptonContextMenuItemBase>)(object)menuComPortList.Items).AddRange(new KryptonContextMenuItemBase[1]
+			menuComPortList.Items.AddRange(new KryptonContextMenuItemBase[]
 			{
-				(KryptonContextMenuItemBase)(object)menuComPortListItems
+				menuComPortListItems
 			});
 			menuComPortListItems.StandardStyle = false;
-			((Control)labelCOMCount).Anchor = AnchorStyles.Right;
-			((Control)labelCOMCount).Location = new Point(9, 41);
-			((Control)labelCOMCount).Name = "labelCOMCount";
-			((Control)labelCOMCount).Size = new Size(98, 20);
-			((Control)labelCOMCount).TabIndex = 2;
-			((Control)labelCOMCount).Tag = "labelCOMCount";
+			labelCOMCount.Anchor = AnchorStyles.Right;
+			labelCOMCount.Location = new Point(9, 41);
+			labelCOMCount.Name = "labelCOMCount";
+			labelCOMCount.Size = new Size(98, 20);
+			labelCOMCount.TabIndex = 2;
+			labelCOMCount.Tag = "labelCOMCount";
 			labelCOMCount.Values.Text = "labelCOMCount";
-			tableLayoutPanel1.SetColumnSpan((Control)(object)labelFoundedMeter, 3);
-			labelFoundedMeter.LabelStyle = (LabelStyle)3;
-			((Control)labelFoundedMeter).Location = new Point(3, 196);
-			((Control)labelFoundedMeter).Name = "labelFoundedMeter";
-			((Control)labelFoundedMeter).Size = new Size(183, 29);
-			((Control)labelFoundedMeter).TabIndex = 5;
-			((Control)labelFoundedMeter).Tag = "labelFoundedMeter";
+			tableLayoutPanel1.SetColumnSpan(labelFoundedMeter, 3);
+			labelFoundedMeter.LabelStyle = LabelStyle.TitleControl;
+			labelFoundedMeter.Location = new Point(3, 196);
+			labelFoundedMeter.Name = "labelFoundedMeter";
+			labelFoundedMeter.Size = new Size(183, 29);
+			labelFoundedMeter.TabIndex = 5;
+			labelFoundedMeter.Tag = "labelFoundedMeter";
 			labelFoundedMeter.Values.Text = "labelFoundedMeter";
-			((Control)groupSearching).Anchor = AnchorStyles.Left;
-			((Control)groupSearching).AutoSize = true;
-			tableLayoutPanel1.SetColumnSpan((Control)groupSearching, 3);
-			((Control)groupSearching).Location = new Point(3, 78);
-			((Control)groupSearching).MinimumSize = new Size(526, 0);
-			((Control)groupSearching).Name = "groupSearching";
-			((Control)groupSearching).Padding = new Padding(30, 0, 0, 0);
-			((Control)groupSearching).Size = new Size(556, 112);
-			((Control)groupSearching).TabIndex = 9;
-			((Control)groupSearching).Visible = false;
-			((Control)kryptonGroup2).Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-			((Control)kryptonGroup2).AutoSize = true;
-			tableLayoutPanel1.SetColumnSpan((Control)(object)kryptonGroup2, 3);
-			kryptonGroup2.GroupBorderStyle = (PaletteBorderStyle)21;
-			((Control)kryptonGroup2).Location = new Point(3, 231);
-			((Control)kryptonGroup2).Name = "kryptonGroup2";
-			((Control)(object)kryptonGroup2.Panel).Controls.Add((Control)foundListPanel);
-			((Control)kryptonGroup2).Size = new Size(655, 268);
-			((Control)kryptonGroup2).TabIndex = 6;
+			groupSearching.Anchor = AnchorStyles.Left;
+			groupSearching.AutoSize = true;
+			tableLayoutPanel1.SetColumnSpan(groupSearching, 3);
+			groupSearching.Location = new Point(3, 78);
+			groupSearching.MinimumSize = new Size(526, 0);
+			groupSearching.Name = "groupSearching";
+			groupSearching.Padding = new Padding(30, 0, 0, 0);
+			groupSearching.Size = new Size(556, 112);
+			groupSearching.TabIndex = 9;
+			groupSearching.Visible = false;
+			kryptonGroup2.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+			kryptonGroup2.AutoSize = true;
+			tableLayoutPanel1.SetColumnSpan(kryptonGroup2, 3);
+			kryptonGroup2.GroupBorderStyle = PaletteBorderStyle.ControlGroupBox;
+			kryptonGroup2.Location = new Point(3, 231);
+			kryptonGroup2.Name = "kryptonGroup2";
+			kryptonGroup2.Panel.Controls.Add(foundListPanel);
+			kryptonGroup2.Size = new Size(655, 268);
+			kryptonGroup2.TabIndex = 6;
 			foundListPanel.AutoScroll = true;
-			((Control)foundListPanel).AutoSize = true;
-			((Control)foundListPanel).Dock = DockStyle.Fill;
-			((Control)foundListPanel).Location = new Point(0, 0);
-			((Control)foundListPanel).Name = "foundListPanel";
-			((Control)foundListPanel).Size = new Size(651, 264);
-			((Control)foundListPanel).TabIndex = 0;
-			((Control)labelMeterModel).Anchor = AnchorStyles.Right;
-			((Control)labelMeterModel).Location = new Point(3, 3);
-			((Control)labelMeterModel).Name = "labelMeterModel";
-			((Control)labelMeterModel).Size = new Size(104, 20);
-			((Control)labelMeterModel).TabIndex = 10;
-			((Control)labelMeterModel).Tag = "labelMeterModel";
+			foundListPanel.AutoSize = true;
+			foundListPanel.Dock = DockStyle.Fill;
+			foundListPanel.Location = new Point(0, 0);
+			foundListPanel.Name = "foundListPanel";
+			foundListPanel.Size = new Size(651, 264);
+			foundListPanel.TabIndex = 0;
+			labelMeterModel.Anchor = AnchorStyles.Right;
+			labelMeterModel.Location = new Point(3, 3);
+			labelMeterModel.Name = "labelMeterModel";
+			labelMeterModel.Size = new Size(104, 20);
+			labelMeterModel.TabIndex = 10;
+			labelMeterModel.Tag = "labelMeterModel";
 			labelMeterModel.Values.Text = "labelMeterModel";
-			((Control)comboBoxMeterModel).Anchor = AnchorStyles.Left | AnchorStyles.Right;
+			comboBoxMeterModel.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 			comboBoxMeterModel.DropDownStyle = ComboBoxStyle.DropDownList;
 			comboBoxMeterModel.DropDownWidth = 181;
-			((Control)comboBoxMeterModel).Location = new Point(113, 3);
-			((Control)comboBoxMeterModel).Name = "comboBoxMeterModel";
-			((Control)comboBoxMeterModel).Size = new Size(181, 21);
-			((Control)comboBoxMeterModel).TabIndex = 11;
-			((Control)buttonStartSearch).Anchor = AnchorStyles.Left;
-			((Control)buttonStartSearch).AutoSize = true;
-			((Control)buttonStartSearch).Location = new Point(300, 18);
-			((Control)buttonStartSearch).Name = "buttonStartSearch";
-			tableLayoutPanel1.SetRowSpan((Control)(object)buttonStartSearch, 2);
-			((Control)buttonStartSearch).Size = new Size(142, 38);
-			((Control)buttonStartSearch).TabIndex = 4;
-			((Control)buttonStartSearch).Tag = "buttonStartSearch";
+			comboBoxMeterModel.Location = new Point(113, 3);
+			comboBoxMeterModel.Name = "comboBoxMeterModel";
+			comboBoxMeterModel.Size = new Size(181, 21);
+			comboBoxMeterModel.TabIndex = 11;
+			buttonStartSearch.Anchor = AnchorStyles.Left;
+			buttonStartSearch.AutoSize = true;
+			buttonStartSearch.Location = new Point(300, 18);
+			buttonStartSearch.Name = "buttonStartSearch";
+			tableLayoutPanel1.SetRowSpan(buttonStartSearch, 2);
+			buttonStartSearch.Size = new Size(142, 38);
+			buttonStartSearch.TabIndex = 4;
+			buttonStartSearch.Tag = "buttonStartSearch";
 			buttonStartSearch.Values.Image = (Image)componentResourceManager.GetObject("buttonStartSearch.Values.Image");
 			buttonStartSearch.Values.Text = "buttonStartSearch";
-			((Control)buttonStartSearch).Click += new EventHandler(buttonStartSearch_Click);
+			buttonStartSearch.Click += new EventHandler(buttonStartSearch_Click);
 			timer1.Interval = 1000;
 			timer1.Tick += new EventHandler(timer1_Tick);
-			((ImageList)meterIconList).ColorDepth = ColorDepth.Depth32Bit;
-			((ImageList)meterIconList).ImageSize = new Size(32, 32);
-			((ImageList)meterIconList).TransparentColor = Color.Transparent;
-			((ContainerControl)this).AutoScaleDimensions = new SizeF(6f, 13f);
-			((ContainerControl)this).AutoScaleMode = AutoScaleMode.Font;
-			((Control)this).AutoSize = true;
-			((Control)this).Controls.Add((Control)kryptonGroup1);
-			((Control)this).Name = "controlSearchMeterToConfiguration";
-			((Control)this).Size = new Size(665, 506);
-			((Control)this).VisibleChanged += new EventHandler(controlSearchMeter_VisibleChanged);
+			meterIconList.ColorDepth = ColorDepth.Depth32Bit;
+			meterIconList.ImageSize = new Size(32, 32);
+			meterIconList.TransparentColor = Color.Transparent;
+			AutoScaleDimensions = new SizeF(6f, 13f);
+			AutoScaleMode = AutoScaleMode.Font;
+			AutoSize = true;
+			Controls.Add(kryptonGroup1);
+			Name = "controlSearchMeterToConfiguration";
+			Size = new Size(665, 506);
+			VisibleChanged += new EventHandler(controlSearchMeter_VisibleChanged);
 			((System.ComponentModel.ISupportInitialize)kryptonGroup1.Panel).EndInit();
 			kryptonGroup1.Panel.ResumeLayout(false);
 			kryptonGroup1.Panel.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup1).EndInit();
-			((Control)kryptonGroup1).ResumeLayout(false);
+			kryptonGroup1.ResumeLayout(false);
 			tableLayoutPanel1.ResumeLayout(false);
 			tableLayoutPanel1.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup2.Panel).EndInit();
 			kryptonGroup2.Panel.ResumeLayout(false);
 			kryptonGroup2.Panel.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)kryptonGroup2).EndInit();
-			((Control)kryptonGroup2).ResumeLayout(false);
+			kryptonGroup2.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)comboBoxMeterModel).EndInit();
-			((Control)this).ResumeLayout(false);
-			((Control)this).PerformLayout();
+			ResumeLayout(false);
+			PerformLayout();
 		}
 	}
 }

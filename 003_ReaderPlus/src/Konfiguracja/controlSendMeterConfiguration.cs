@@ -33,17 +33,17 @@ namespace ReaderPlus.Konfiguracja
             // objects are not supplied.
             if (System.ComponentModel.LicenseManager.UsageMode != System.ComponentModel.LicenseUsageMode.Designtime)
             {
-                this.af = managerKryptona;
+                this.kryptonManager = managerKryptona;
                 this._meter = meter;
                 this._result = result;
-                this.BackColor = this.af.GlobalPalette.GetBackColor1(PaletteBackStyle.PanelAlternate, PaletteState.Normal);
-                this.tableLayoutPanel1.BackColor = this.af.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlAlternate, PaletteState.Normal);
-                this.ae = managerFietchera;
-                this.ad = lang;
-                this.ad.WczytajAutoDlaKontenera(this.Controls, false, "controlSendMeterConfiguration");
+                this.BackColor = this.kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.PanelAlternate, PaletteState.Normal);
+                this.tableLayoutPanel1.BackColor = this.kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlAlternate, PaletteState.Normal);
+                this.telbetorFetcher = managerFietchera;
+                this.lang = lang;
+                this.lang.WczytajAutoDlaKontenera(this.Controls, false, "controlSendMeterConfiguration");
                 // %1%, %2% and %3% in the title become the meter name, serial number and COM port
                 // name.
-                this._titleLabel = this.ad.ReadString("controlSendMeterConfiguration", "labelTitle", "labelTitle").Replace("%1%", this._meter.MeterName).Replace("%2%", this._meter.serialNumber).Replace("%3%", this._meter.comPort.PortName);
+                this._titleLabel = this.lang.ReadString("controlSendMeterConfiguration", "labelTitle", "labelTitle").Replace("%1%", this._meter.MeterName).Replace("%2%", this._meter.serialNumber).Replace("%3%", this._meter.comPort.PortName);
                 switch (this._meter.miernik)
                 {
                     case Telbetor.MeterModel.MPI_530:
@@ -174,7 +174,7 @@ namespace ReaderPlus.Konfiguracja
             // models send too.
             this.Invoke(new MethodInvoker(delegate
             {
-                this.progresControl.SetInfoState(this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text", "prepareXML"), this.ad.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text2", "prepareXML"), true, 2);
+                this.progresControl.SetInfoState(this.lang.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text", "prepareXML"), this.lang.ReadStringFromValue("controlSendMeterConfiguration", "prepareXML", "Text2", "prepareXML"), true, 2);
                 System.Windows.Forms.Application.DoEvents();
                 this.CompilingXML();
             }));
@@ -210,7 +210,7 @@ namespace ReaderPlus.Konfiguracja
             // Code 4 ends the run through SendEnding with the cancel message, and no file is sent.
             if (this.brekWithError)
             {
-                this.SendEnding(4);
+                this.SendEnding((int)ClassManagerFietchera.OperacyjneMethody.Cancel);
                 return;
             }
 
@@ -219,7 +219,7 @@ namespace ReaderPlus.Konfiguracja
 
         private void StartSendingXML(string path)
         {
-            this.progresControl.SetInfoState(this.ad.ReadStringFromValue("controlSendMeterConfiguration", "sendXML", "Text", "sendXML"), this.ad.ReadStringFromValue("controlSendMeterConfiguration", "sendXML", "Text2", "sendXML"), true, 2);
+            this.progresControl.SetInfoState(this.lang.ReadStringFromValue("controlSendMeterConfiguration", "sendXML", "Text", "sendXML"), this.lang.ReadStringFromValue("controlSendMeterConfiguration", "sendXML", "Text2", "sendXML"), true, 2);
             // The progress bar runs from 0 to 100 and starts at 0; progressUpdate moves it within
             // that range.
             this.progresControl.SetProgresState(0, 100, 0);
@@ -234,15 +234,15 @@ namespace ReaderPlus.Konfiguracja
             {
                 // True means the transfer has started and its outcome arrives later through the
                 // SendEnding callback.
-                if (this.ae.StartSendConfigurationToMeter(this._meter, path, new ClassManagerFietchera.eventReadProgres(this.progressUpdate), new ClassManagerFietchera.EndSendConfigurationToMeterEventHandler(this.SendEnding)))
+                if (this.telbetorFetcher.StartSendConfigurationToMeter(this._meter, path, new ClassManagerFietchera.eventReadProgres(this.progressUpdate), new ClassManagerFietchera.EndSendConfigurationToMeterEventHandler(this.SendEnding)))
                     return;
             }
-            else if (this.ae.StartSendConfigurationToMeter(this._meter, this.exitPath, new ClassManagerFietchera.eventReadProgres(this.progressUpdate), new ClassManagerFietchera.EndSendConfigurationToMeterEventHandler(this.SendEnding)))
+            else if (this.telbetorFetcher.StartSendConfigurationToMeter(this._meter, this.exitPath, new ClassManagerFietchera.eventReadProgres(this.progressUpdate), new ClassManagerFietchera.EndSendConfigurationToMeterEventHandler(this.SendEnding)))
                 return;
 
             // Code 10 is not matched by any case in SendEnding, so it shows the fatal error
             // message with "10" inserted.
-            this.SendEnding(10);
+            this.SendEnding((int)ClassManagerFietchera.OperacyjneMethody.InternalError);
         }
 
         private void progressUpdate(int value)
@@ -254,36 +254,36 @@ namespace ReaderPlus.Konfiguracja
         {
             // -1 is the only success code. The timer then closes the dialog after its 3000 ms
             // interval.
-            if (result == -1)
+            if (result == (int)ClassManagerFietchera.OperacyjneMethody.Ok)
             {
-                this.progresControl.SetInfoState(this.ad.ReadStringFromValue("controlSendMeterConfiguration", "sendEndOK", "Text", "sendEndOK"), this.ad.ReadStringFromValue("controlSendMeterConfiguration", "sendEndOK", "Text2", "sendEndOK"), false, 1);
+                this.progresControl.SetInfoState(this.lang.ReadStringFromValue("controlSendMeterConfiguration", "sendEndOK", "Text", "sendEndOK"), this.lang.ReadStringFromValue("controlSendMeterConfiguration", "sendEndOK", "Text2", "sendEndOK"), false, 1);
                 this.timerClose.Start();
             }
             else
             {
                 // Every failure shows the cancel heading first, then a detail message chosen by
                 // code.
-                this.progresControl.SetInfoState(this.ad.ReadString("controlSendMeterConfiguration", "sendCancel", "sendCancel"), "", false, -1);
+                this.progresControl.SetInfoState(this.lang.ReadString("controlSendMeterConfiguration", "sendCancel", "sendCancel"), "", false, -1);
                 switch (result)
                 {
                     // Codes 2 and 5 both count as connection errors, and the code is inserted into
                     // the text as %1%.
-                    case 2:
-                    case 5:
-                        this.progresControl.SetErrorInfo(this.ad.ReadString("controlSendMeterConfiguration", "sendErrorConnection", "sendErrorConnection").Replace("%1%", result.ToString()));
+                    case (int)ClassManagerFietchera.OperacyjneMethody.NoConnection:
+                    case (int)ClassManagerFietchera.OperacyjneMethody.NoResponse:
+                        this.progresControl.SetErrorInfo(this.lang.ReadString("controlSendMeterConfiguration", "sendErrorConnection", "sendErrorConnection").Replace("%1%", result.ToString()));
                         break;
 
-                    case 4:
-                        this.progresControl.SetErrorInfo(this.ad.ReadString("controlSendMeterConfiguration", "sendCancel", "sendCancel"));
+                    case (int)ClassManagerFietchera.OperacyjneMethody.Cancel:
+                        this.progresControl.SetErrorInfo(this.lang.ReadString("controlSendMeterConfiguration", "sendCancel", "sendCancel"));
                         break;
 
                     // Code 0 reports a parameter error.
-                    case 0:
-                        this.progresControl.SetErrorInfo(this.ad.ReadString("controlSendMeterConfiguration", "sendErrorParametr", "sendErrorParametr"));
+                    case (int)ClassManagerFietchera.OperacyjneMethody.PortNotSet:
+                        this.progresControl.SetErrorInfo(this.lang.ReadString("controlSendMeterConfiguration", "sendErrorParametr", "sendErrorParametr"));
                         break;
 
                     default:
-                        this.progresControl.SetErrorInfo(this.ad.ReadString("controlSendMeterConfiguration", "readErrorFatalError", "readErrorFatalError").Replace("%1%", result.ToString()));
+                        this.progresControl.SetErrorInfo(this.lang.ReadString("controlSendMeterConfiguration", "readErrorFatalError", "readErrorFatalError").Replace("%1%", result.ToString()));
                         break;
                 }
             }

@@ -36,11 +36,11 @@ namespace ReaderPlus.Konfiguracja {
 		public void CreateMeter(ClassManagerFietchera.MeterDevice meter){
 			// The element is made in the namespace that its xmlns attribute declares, so the two
 			// agree when the file is saved; its children stay unqualified.
-			XmlElement error = xml.CreateElement("meter", "http://www.meter-vendor.example/Fetcher.xsd");
-			error.SetAttribute("model", meter.MeterName);
-			error.SetAttribute("SN", meter.serialNumber);
-			error.SetAttribute("xmlns", "http://www.meter-vendor.example/Fetcher.xsd");
-			mainNode=xml.AppendChild(error);
+			XmlElement meterElement = xml.CreateElement("meter", "http://www.meter-vendor.example/Fetcher.xsd");
+			meterElement.SetAttribute("model", meter.MeterName);
+			meterElement.SetAttribute("SN", meter.serialNumber);
+			meterElement.SetAttribute("xmlns", "http://www.meter-vendor.example/Fetcher.xsd");
+			mainNode=xml.AppendChild(meterElement);
 		}
 		
 		/// <summary>
@@ -73,14 +73,14 @@ namespace ReaderPlus.Konfiguracja {
 				XmlNode tmp_text_value = xml.CreateElement("text");
 				tmp_text_value.InnerText = (lista[i].Text.ToString());
 				
-				XmlNode tmp_ok=xml.CreateElement("settingID");
-				tmp_ok.InnerText=i.ToString();
+				XmlNode tmp_id=xml.CreateElement("settingID");
+				tmp_id.InnerText=i.ToString();
 				
 				tmp_name.AppendChild(tmp_nr);
 				tmp_name.AppendChild(tmp_min);
 				tmp_name.AppendChild(tmp_max);
 				tmp_name.AppendChild(tmp_text_value);
-				tmp_name.AppendChild(tmp_ok);
+				tmp_name.AppendChild(tmp_id);
 			}
 		}
 		
@@ -112,14 +112,14 @@ namespace ReaderPlus.Konfiguracja {
 				XmlNode tmp_text_value = xml.CreateElement("text");
 				tmp_text_value.InnerText = (lista[i].Text.ToString());
 				
-				XmlNode tmp_ok=xml.CreateElement("settingID");
-				tmp_ok.InnerText=i.ToString();
+				XmlNode tmp_id=xml.CreateElement("settingID");
+				tmp_id.InnerText=i.ToString();
 				
 				tmp_name.AppendChild(tmp_nr);
 				tmp_name.AppendChild(tmp_min);
 				tmp_name.AppendChild(tmp_max);
 				tmp_name.AppendChild(tmp_text_value);
-				tmp_name.AppendChild(tmp_ok);
+				tmp_name.AppendChild(tmp_id);
 				
 			}
 			

@@ -5,8 +5,7 @@ namespace ReaderPlus.OdczytZMiernika
 {
     /// <summary>
     /// Base of the pages of the read and configuration dialogs: the language, the meter manager
-    /// and the palette the page was given (also reached as ad, ae and af), its title and whether
-    /// it is busy.
+    /// and the palette the page was given, its title and whether it is busy.
     /// </summary>
     public class baseControlReadFromMeter : UserControl
     {
@@ -15,10 +14,6 @@ namespace ReaderPlus.OdczytZMiernika
         protected KryptonManager kryptonManager;
         protected string _titleLabel;
         protected bool isBusy;
-
-        protected Lang ad { get { return lang; } set { lang = value; } }
-        protected ClassManagerFietchera ae { get { return telbetorFetcher; } set { telbetorFetcher = value; } }
-        protected KryptonManager af { get { return kryptonManager; } set { kryptonManager = value; } }
 
         internal string Title { get { return _titleLabel; } }
         internal bool IsBusy { get { return isBusy; } }

@@ -171,7 +171,7 @@ namespace ReaderPlus.OdczytZMiernika {
 				// A false return means the read never started, so the failure path runs right away
 				// with error code 0, the parameter error.
 				if(!_managerFietchera.readDataFromMeter(_readConfig.Meter,_readConfig.Storage[0],new ClassManagerFietchera.eventReadProgres(progresSetTestData),new ClassManagerFietchera.eventReadEnd(EndReadTestData))){
-					EndReadTestData(0,null);
+					EndReadTestData((int)ClassManagerFietchera.OperacyjneMethody.PortNotSet,null);
 				}
 			}else{
 				PernamentEnd();
@@ -200,7 +200,7 @@ namespace ReaderPlus.OdczytZMiernika {
 			}
 
 			// Error code -1 marks a successful read; any other value is treated as a failure.
-			if(errorCode==-1){
+			if(errorCode==(int)ClassManagerFietchera.OperacyjneMethody.Ok){
 				if(_readConfig.Storage[0].Key==MemoryType.FirstTreeMemory){
 					// Each successful tree read consumes one client; while clients remain, the
 					// file is only queued and the next read starts, so parsing begins after the
@@ -246,18 +246,18 @@ namespace ReaderPlus.OdczytZMiernika {
 				// Code 4 is the user's cancel; it clears the queue and ends the session here, then
 				// falls through to the shared cleanup below.
 				switch(errorCode){
-					case 2:
-					case 5:
+					case (int)ClassManagerFietchera.OperacyjneMethody.NoConnection:
+					case (int)ClassManagerFietchera.OperacyjneMethody.NoResponse:
 						_readControlProgres[_readConfig.Storage[0].Key].SetErrorInfo(_lang.ReadString("controlReadData","readErrorConnection","readErrorConnection").Replace("%1%",errorCode.ToString()));
 						break;
-					case 4:
+					case (int)ClassManagerFietchera.OperacyjneMethody.Cancel:
 						_readControlProgres[_readConfig.Storage[0].Key].SetErrorInfo(_lang.ReadString("controlReadData","readCancel","readCancel"));
 						if(xmlFileListToParse!=null)xmlFileListToParse.Clear();
 						xmlFileListToParse=null;
 						_readConfig.Storage.Clear();
 						PernamentEndByUser();
 						break;
-					case 0:
+					case (int)ClassManagerFietchera.OperacyjneMethody.PortNotSet:
 						_readControlProgres[_readConfig.Storage[0].Key].SetErrorInfo(_lang.ReadString("controlReadData","readErrorParametr","readErrorParametr"));
 						break;
 					default:

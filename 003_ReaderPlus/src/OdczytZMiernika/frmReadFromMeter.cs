@@ -584,7 +584,7 @@ namespace ReaderPlus.OdczytZMiernika
             ClassManagerFietchera.readConfigClass cRead = new ClassManagerFietchera.readConfigClass();
             // The file path is passed as the port name of a device with type code 34. A single
             // primary bank with cell 1 to 1 is requested.
-            cRead.Meter = new ClassManagerFietchera.MeterDevice(34, new ClassManagerFietchera.ComPort(plik, ""), "");
+            cRead.Meter = new ClassManagerFietchera.MeterDevice(ClassManagerFietchera.PatFileDevice, new ClassManagerFietchera.ComPort(plik, ""), "");
             cRead.SaveAsNewFile = true;
             cRead.Storage = new List<KeyValuePair<MemoryType, ClassManagerFietchera.AnalisingMemoryMeterResult>>();
             KeyValuePair<MemoryType, ClassManagerFietchera.AnalisingMemoryMeterResult> first = new KeyValuePair<MemoryType, ClassManagerFietchera.AnalisingMemoryMeterResult>(

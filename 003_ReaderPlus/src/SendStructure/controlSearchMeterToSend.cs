@@ -39,8 +39,7 @@ namespace ReaderPlus.SendStructure {
 			this.InitializeComponent();
 			// Palette, language and timer setup is skipped in the designer, where the manager and
 			// language objects are not available.
-			System.ComponentModel.LicenseUsageMode licenseUsageMode = System.ComponentModel.LicenseManager.UsageMode;
-			if (licenseUsageMode != System.ComponentModel.LicenseUsageMode.Designtime) {
+			if (System.ComponentModel.LicenseManager.UsageMode != System.ComponentModel.LicenseUsageMode.Designtime) {
 				this._kryptonManager = managerKryptona;
 				base.BackColor = this._kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.FormClient, PaletteState.Normal);
 				this.tableLayoutPanel1.BackColor = this._kryptonManager.GlobalPalette.GetBackColor1(PaletteBackStyle.ControlClient, PaletteState.Normal);
@@ -58,7 +57,6 @@ namespace ReaderPlus.SendStructure {
 
 		protected override void DestroyHandle()
 		{
-			var _ = this._managerFietchera;
 			base.DestroyHandle();
 		}
 		#region Lang
@@ -138,7 +136,7 @@ namespace ReaderPlus.SendStructure {
 				for (int i = 0; i < e.Count; i++) {
 					KryptonCheckButton button = new KryptonCheckButton();
 					button.AutoSize = true;
-					button.Tag = (MeterDevice)e[i];
+					button.Tag = e[i];
 					button.Values.Text = e[i].MeterName;
 					button.Values.ExtraText = this.ParseMeterInfo(e[i].meterFullInfo);
 					// If there is no icon resource for this meter name, the generic meter icon is

@@ -49,15 +49,15 @@ namespace ReaderPlus.SendStructure
         public void CreateClient(Klient klient)
         {
             // Attributes are written as given, even when empty.
-            XmlElement kliGeo = xml.CreateElement("client");
-            kliGeo.SetAttribute("number", klient.Number);
-            kliGeo.SetAttribute("name", klient.Name);
-            kliGeo.SetAttribute("description", klient.Description);
-            kliGeo.SetAttribute("address", klient.Adress);
-            kliGeo.SetAttribute("city", klient.City);
-            kliGeo.SetAttribute("zipcode", klient.ZipCode);
+            XmlElement clientElement = xml.CreateElement("client");
+            clientElement.SetAttribute("number", klient.Number);
+            clientElement.SetAttribute("name", klient.Name);
+            clientElement.SetAttribute("description", klient.Description);
+            clientElement.SetAttribute("address", klient.Adress);
+            clientElement.SetAttribute("city", klient.City);
+            clientElement.SetAttribute("zipcode", klient.ZipCode);
 
-            currentNode = currentNode.AppendChild(kliGeo);
+            currentNode = currentNode.AppendChild(clientElement);
             // Containers are counted from the client element; level 0 means a direct child of the
             // client.
             levelIndex = 0;
